@@ -1,0 +1,86 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+
+namespace WiFiScanner
+{
+    public partial class MosueHoverForm : Form
+    {
+        private int desiredStartLocationX;
+        private int desiredStartLocationY;
+        WFSManager wfsm = new WFSManager();
+
+        public MosueHoverForm(int x, int y, Dictionary<string, string> dictonary)
+        {
+            SetStyle(ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint | ControlStyles.DoubleBuffer, true);
+            InitializeComponent();
+            desiredStartLocationX = x;
+            desiredStartLocationY = y;
+            setValues(dictonary);
+
+            this.Load += new EventHandler(Form2_Load);
+        }
+
+        public void init(int x, int y, Dictionary<string, string> dictonary)
+        {
+            desiredStartLocationX = x;
+            desiredStartLocationY = y;
+            setValues(dictonary);
+
+            this.Load += new EventHandler(Form2_Load);
+        }
+
+        private void Form2_Load(object sender, EventArgs e)
+        {
+            this.SetDesktopLocation(desiredStartLocationX, desiredStartLocationY);
+        }
+
+        public void setValues(Dictionary<string, string> dictonary)
+        {
+
+            int size = dictonary.Count;
+            int wxh = 22;
+
+            this.Height = size * wxh;
+            panel1.Height = size * wxh;
+            webBrowser1.Height = size * wxh;
+
+            setTexts(dictonary);
+        }
+
+        private void setTexts(Dictionary<string, string> dictonary)
+        {
+            string html = "<!DOCTYPE><html><body bgcolor =\"white\" style=\"border:0px solid gray;" +
+     "margin:0px;font-family: \"Times New Roman\", Times, serif;\" >" +
+     "<table style='border:0px solid gray;'  width=\"100%\" cellspacing = \"0\" cellpadding = \"0\" >";
+            string body = "";
+            foreach (KeyValuePair<string, string> entry in dictonary)
+            {
+                body += "<tr style='height:21px;'>";
+                body = body + "<td align=\"right\"><b><font size=\"2\" face=\"verdana\">" + entry.Key + "</font></b></td>" +
+                   "<td style ='padding-left:0.2cm;'><font size=\"2\" color=\"black\" face=\"verdana\">" + entry.Value + "</font></td>";
+
+                body += "</tr>";
+
+            }
+
+            html += body;
+            html += "</table></body></html>";
+
+            webBrowser1.DocumentText = html;
+
+        }
+        public void destroyForm()
+        {
+            this.Close();
+        }
+
+        protected override bool ShowWithoutActivation
+        {
+            get
+            {
+                return true;
+            }
+        }
+    }
+}
