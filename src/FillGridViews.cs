@@ -60,7 +60,7 @@ namespace WiFiScanner
             string selectQuery = "select * from test_scan_info where test_id = '" + id + "' order by last_seen DESC";
             if (!string.IsNullOrEmpty(FilterQuery))
             {
-                selectQuery = "select * from test_scan_info where test_id = '" + id + "' and " + FilterQuery.Replace("tortevel", id.ToString()) +
+                selectQuery = "select * from test_scan_info where test_id = '" + id + "' and " + FilterQuery.Replace("test_id = 'tester'", "test_id = '" + id + "'") +
                     " or connected = True and test_id = '" + id + "' order by last_seen DESC";
 
             }

@@ -11,7 +11,7 @@ namespace WiFiScanner
 {
     class ImportSession
     {
-        public static string pathOfAppDataFolder = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + @"\AccessAgility\WiFi Scanner";
+        public static string pathOfAppDataFolder = WFSDBUtils.pathOfAppDataFolder;
         public static string pathOfDB = pathOfAppDataFolder + @"\WFSsettings.mdb";
 
         public string LocationToImport = "";
@@ -69,9 +69,11 @@ namespace WiFiScanner
             foreach (string key in hastable.Keys)
             {
                 if (connSession.State == ConnectionState.Closed) { connSession.Open(); }
+                // The new id is marked with '-' so a later old id equal to it cannot match these
+                // rows again; the insert below drops the mark.
                 selectQuery = "update test_scan_info set test_id = ? where test_id = ?";
                 cmdSelectNetwork = new OleDbCommand(selectQuery, connSession);
-                cmdSelectNetwork.Parameters.AddWithValue("@newId", Convert.ToString(hastable[key]));
+                cmdSelectNetwork.Parameters.AddWithValue("@newId", "-" + hastable[key]);
                 cmdSelectNetwork.Parameters.AddWithValue("@oldId", key);
                 cmdSelectNetwork.ExecuteNonQuery();
             }
@@ -88,7 +90,7 @@ namespace WiFiScanner
                 DateTime d = Convert.ToDateTime(dr[13]);
                 DateTime d2 = Convert.ToDateTime(dr[23]);
                 Boolean bo = Convert.ToBoolean(dr[26]);    //isBoolean               
-                selectQuery = "insert into test_scan_info(test_id,ssid,bssid,rssi,encryption,channel,speed,authentication,network_type,ibss,radio,channel_width,last_seen,channel_offset,number_of_streams,maxdatarates,sgi20,sgi40,wps,gce,pce,created_date,channel_band,CC,connected,oui,devicename,clients) values('" + Esc(dr[1]) + "','" + Esc(dr[2]) + "','" + Esc(dr[3]) + "'," + Num(dr[4]) + ",'" +
+                selectQuery = "insert into test_scan_info(test_id,ssid,bssid,rssi,encryption,channel,speed,authentication,network_type,ibss,radio,channel_width,last_seen,channel_offset,number_of_streams,maxdatarates,sgi20,sgi40,wps,gce,pce,created_date,channel_band,CC,connected,oui,devicename,clients) values('" + Esc(dr[1]).TrimStart('-') + "','" + Esc(dr[2]) + "','" + Esc(dr[3]) + "'," + Num(dr[4]) + ",'" +
                      Esc(dr[5]) + "'," + Num(dr[6]) + "," + Num(dr[7]) + ",'" + Esc(dr[8]) + "','" + Esc(dr[9]) + "','" + Esc(dr[10]) + "','" + Esc(dr[11]) + "','" + Esc(dr[12]) + "','" + d.ToString() + "','" + Esc(dr[14]) + "','" + Esc(dr[15]) + "','" + Esc(dr[16]) + "','" + Esc(dr[17]) + "','" + Esc(dr[18]) + "','" + Esc(dr[19]) + "','" + Esc(dr[20]) + "','" + Esc(dr[21]) + "','" + d2.ToString() + "'," + Num(dr[24]) + ",'" + Esc(dr[25]) + "'," + bo + ",'" + Esc(dr[27]) + "','" + Esc(dr[28]) + "'," + Num(dr[29]) + ")";
 
                 wfsdb.executeIDQuery(selectQuery);
@@ -106,15 +108,15 @@ namespace WiFiScanner
             {
                 if ("property_fontSize".Equals(dr[1].ToString()))
                 {
-                    wfsdb.saveValues(dr[1].ToString(), dr[2].ToString());
+                    wfsdb.saveValues(dr[2].ToString(), dr[1].ToString());
                 }
                 else if ("property_repeatInterval".Equals(dr[1].ToString()))
                 {
-                    wfsdb.saveValues(dr[1].ToString(), dr[2].ToString());
+                    wfsdb.saveValues(dr[2].ToString(), dr[1].ToString());
                 }
                 else if ("property_customServer".Equals(dr[1].ToString()))
                 {
-                    wfsdb.saveValues(dr[1].ToString(), dr[2].ToString());
+                    wfsdb.saveValues(dr[2].ToString(), dr[1].ToString());
                 }
                 else
                 {

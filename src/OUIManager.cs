@@ -10,10 +10,9 @@ namespace WiFiScanner
     class OUIManager
     {
         /// <summary>
-        /// CodeBase is a "file:" URI, so the directory comes back prefixed with "file:\"; removing
-        /// the first six characters leaves a plain path.
+        /// CodeBase is a "file:" URI; its local path gives the program's folder, where oui.txt lies.
         /// </summary>
-        public static string pathForOuiFile = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase).Remove(0, 6) + "\\oui.txt"; 
+        public static string pathForOuiFile = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath) + "\\oui.txt"; 
         private Hashtable assignedCodes;
         private static OUIManager oManager = null;
         

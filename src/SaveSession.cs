@@ -6,7 +6,7 @@ namespace WiFiScanner
 {
     class SaveSession
     {
-        public static string pathOfAppDataFolder = Environment.GetFolderPath(System.Environment.SpecialFolder.CommonApplicationData) + @"\AccessAgility\WiFi Scanner";
+        public static string pathOfAppDataFolder = WiFiScannerDB.WFSDBUtils.pathOfAppDataFolder;
         /// <summary>
         /// Derived from pathOfAppDataFolder, so it is built when the class's static fields
         /// initialize; both follow CommonApplicationData, shared by all users.

@@ -2,8 +2,6 @@ using System;
 using System.Text;
 using System.Windows.Forms;
 
-using WiFiScannerEDO;
-using ThirdPartyToolsSchemaXmlSerializerDSTableAdapters;
 
 namespace WiFiScanner
 {

@@ -15,7 +15,6 @@ using System.Windows.Forms.DataVisualization.Charting;
 using System.Drawing;
 using WiFiScanner.SpeedTest;
 
-using PaddleNative;
 
 namespace WiFiScanner
 {

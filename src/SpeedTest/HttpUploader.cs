@@ -46,7 +46,7 @@ namespace WiFiScanner.SpeedTest
             // every delegate must marshal UI work itself.
             Thread t1 = new Thread(() =>
             {
-                uploadWebClient = new WebClient();
+                uploadWebClient = new UnbufferedWebClient();
                 // The whole payload is allocated at once as zero bytes, so a very large size can
                 // fail with OutOfMemoryException inside this thread, outside the try below.
                 byte[] myData = new byte[uploadSizeInBytes];
@@ -273,6 +273,24 @@ namespace WiFiScanner.SpeedTest
 
         public UpdateSpeedometerWithNewSpeedForUpload UpdateSpeedometerWithNewSpeedForUpload;
         
+        /// <summary>
+        /// Sends the upload as it is written. Mono's HttpWebRequest otherwise keeps the whole body
+        /// in memory until the last byte, so the progress events all come at once and no sample
+        /// is ever taken.
+        /// </summary>
+        class UnbufferedWebClient : WebClient
+        {
+            protected override WebRequest GetWebRequest(Uri address)
+            {
+                WebRequest request = base.GetWebRequest(address);
+                HttpWebRequest httpRequest = request as HttpWebRequest;
+                if (httpRequest != null)
+                {
+                    httpRequest.AllowWriteStreamBuffering = false;
+                }
+                return request;
+            }
+        }
 
     }
 }

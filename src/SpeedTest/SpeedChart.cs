@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms.DataVisualization.Charting;
 using System.Linq;
-using StatusNHelpers;
 using WiFiScannerDB;
 namespace WiFiScanner.SpeedTest
 {
