@@ -639,7 +639,7 @@ namespace WiFiScanner
 
         public void CreateCheckBoxHeader(DataGridView dgv)
         {
-            Rectangle rect = dgv.GetCellDisplayRectangle(0, -1, true);// get the location of checkbox header column.
+            Rectangle rect = dgv.GetCellDisplayRectangle(dgv.Columns["checkbox"].Index, -1, true);// get the location of checkbox header column.
             // The header checkbox is nudged right by a quarter of the column width plus 6 pixels
             // and down 3 pixels so it sits near the centre of the header cell.
             rect.X = rect.Location.X + (rect.Width / 4) + 6 ;

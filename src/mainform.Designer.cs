@@ -538,7 +538,7 @@ namespace WiFiScanner
             this.dgv_scannedResults.TabIndex = 0;
             this.checkbox.HeaderText = "";
             this.checkbox.Name = "checkbox";
-            this.checkbox.Width = 32;
+            this.checkbox.Width = 40;
             this.checkbox.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
             this.dgv_scannedResults.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
             SetupColumn(this.id, "id", "ID", 40, false),
@@ -688,7 +688,9 @@ namespace WiFiScanner
             this.label9.Location = new System.Drawing.Point(6, 40);
             this.label9.Name = "label9";
             this.label9.Text = "Connected:";
-            this.labelConnectedBssid.AutoSize = true;
+            // Labels that loadFont gives a font from the private collection keep a fixed size:
+            // under Mono, libgdiplus cannot measure such a font for AutoSize.
+            this.labelConnectedBssid.Size = new System.Drawing.Size(320, 30);
             this.labelConnectedBssid.ForeColor = System.Drawing.Color.FromArgb(77, 194, 135);
             this.labelConnectedBssid.Location = new System.Drawing.Point(72, 34);
             this.labelConnectedBssid.Name = "labelConnectedBssid";
@@ -696,11 +698,11 @@ namespace WiFiScanner
             this.label10.Location = new System.Drawing.Point(400, 40);
             this.label10.Name = "label10";
             this.label10.Text = "Selected:";
-            this.labelSelectedBSSID.AutoSize = true;
+            this.labelSelectedBSSID.Size = new System.Drawing.Size(300, 30);
             this.labelSelectedBSSID.ForeColor = System.Drawing.Color.FromArgb(0, 113, 187);
             this.labelSelectedBSSID.Location = new System.Drawing.Point(458, 34);
             this.labelSelectedBSSID.Name = "labelSelectedBSSID";
-            this.labelSelectedfromgraph.AutoSize = true;
+            this.labelSelectedfromgraph.Size = new System.Drawing.Size(300, 30);
             this.labelSelectedfromgraph.ForeColor = System.Drawing.Color.Gray;
             this.labelSelectedfromgraph.Location = new System.Drawing.Point(760, 34);
             this.labelSelectedfromgraph.Name = "labelSelectedfromgraph";
@@ -784,18 +786,18 @@ namespace WiFiScanner
             this.imageSpeedTestStatus.Name = "imageSpeedTestStatus";
             this.imageSpeedTestStatus.Size = new System.Drawing.Size(210, 28);
             this.imageSpeedTestStatus.TabStop = false;
-            this.speedTestServerName.AutoSize = true;
+            this.speedTestServerName.Size = new System.Drawing.Size(170, 24);
             this.speedTestServerName.Cursor = System.Windows.Forms.Cursors.Hand;
             this.speedTestServerName.Location = new System.Drawing.Point(32, 0);
             this.speedTestServerName.Name = "speedTestServerName";
             this.speedTestServerName.Text = "Custom Server";
             this.speedTestServerName.Click += new System.EventHandler(this.speedTestServerName_Click);
-            this.labelDownloadSpeed.AutoSize = true;
+            this.labelDownloadSpeed.Size = new System.Drawing.Size(70, 28);
             this.labelDownloadSpeed.Font = new System.Drawing.Font("Microsoft Sans Serif", 13F, System.Drawing.FontStyle.Bold);
             this.labelDownloadSpeed.Location = new System.Drawing.Point(250, 50);
             this.labelDownloadSpeed.Name = "labelDownloadSpeed";
             this.labelDownloadSpeed.Text = "0.0";
-            this.labelMbps.AutoSize = true;
+            this.labelMbps.Size = new System.Drawing.Size(50, 20);
             this.labelMbps.Location = new System.Drawing.Point(252, 78);
             this.labelMbps.Name = "labelMbps";
             this.labelMbps.Text = "Mbps";
@@ -821,28 +823,28 @@ namespace WiFiScanner
             this.pictureBoxInfo.SizeMode = System.Windows.Forms.PictureBoxSizeMode.Zoom;
             this.pictureBoxInfo.TabStop = false;
             this.pictureBoxInfo.Click += new System.EventHandler(this.speedTestInfoClick);
-            this.labelSpeedTestConnectedNetwork.AutoSize = true;
+            this.labelSpeedTestConnectedNetwork.Size = new System.Drawing.Size(400, 28);
             this.labelSpeedTestConnectedNetwork.Location = new System.Drawing.Point(8, 212);
             this.labelSpeedTestConnectedNetwork.Name = "labelSpeedTestConnectedNetwork";
-            this.lab1.AutoSize = true;
+            this.lab1.Size = new System.Drawing.Size(130, 22);
             this.lab1.Location = new System.Drawing.Point(8, 242);
             this.lab1.Name = "lab1";
             this.lab1.Text = "Delay";
-            this.lab2.AutoSize = true;
+            this.lab2.Size = new System.Drawing.Size(130, 22);
             this.lab2.Location = new System.Drawing.Point(150, 242);
             this.lab2.Name = "lab2";
             this.lab2.Text = "Download";
-            this.lab3.AutoSize = true;
+            this.lab3.Size = new System.Drawing.Size(130, 22);
             this.lab3.Location = new System.Drawing.Point(300, 242);
             this.lab3.Name = "lab3";
             this.lab3.Text = "Upload";
-            this.labelSpeedTestDelay.AutoSize = true;
+            this.labelSpeedTestDelay.Size = new System.Drawing.Size(140, 28);
             this.labelSpeedTestDelay.Location = new System.Drawing.Point(8, 264);
             this.labelSpeedTestDelay.Name = "labelSpeedTestDelay";
-            this.labelSpeedTestDownload.AutoSize = true;
+            this.labelSpeedTestDownload.Size = new System.Drawing.Size(140, 28);
             this.labelSpeedTestDownload.Location = new System.Drawing.Point(150, 264);
             this.labelSpeedTestDownload.Name = "labelSpeedTestDownload";
-            this.labelSpeedTestUpload.AutoSize = true;
+            this.labelSpeedTestUpload.Size = new System.Drawing.Size(140, 28);
             this.labelSpeedTestUpload.Location = new System.Drawing.Point(300, 264);
             this.labelSpeedTestUpload.Name = "labelSpeedTestUpload";
             this.labelTestRepeatEnabled.AutoSize = true;

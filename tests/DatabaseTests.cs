@@ -71,7 +71,7 @@ namespace WiFiScanner.Tests
         public void ScanKeepsTheNewest13RowsPerBssidInTimeOrder()
         {
             // In en-US text order "10:00 AM" comes before "9:59 AM".
-            string[] times = { "1/5/2024 9:59:00 AM" }.Concat(Enumerable.Range(0, 12).Select(m => "1/5/2024 10:" + m.ToString("00") + ":00 AM")).ToArray();
+            string[] times = new[] { "1/5/2024 9:59:00 AM" }.Concat(Enumerable.Range(0, 12).Select(m => "1/5/2024 10:" + m.ToString("00") + ":00 AM")).ToArray();
             foreach (string time in times)
                 wfsdb.executeIDQuery("insert into test_scan_info(test_id,bssid,rssi,last_seen,created_date,connected,clients) values('" + testId + "','AA','-50','" + time + "','" + time + "',False,0)");
 
