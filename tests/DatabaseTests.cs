@@ -109,10 +109,16 @@ namespace WiFiScanner.Tests
         [Fact]
         public void SavedSessionImportsTestsResultsAndSettingsIntoAFreshDatabase()
         {
-            scan(ap("S1", "-61", "6", 2.4));
-            wfsdb.saveEntryToDB(5);
-            int secondId = Convert.ToInt32(scalar(wfsdb, "select MAX(ID) from test_info"));
-            wfsdb.saveScanResultsToDB(new LinkedList<WirelessAPInfo>(new[] { ap("S2", "-72", "36", 5) }), secondId);
+            List<int> ids = new List<int> { testId };
+            for (int k = 0; k < 12; k++)
+            {
+                if (k > 0)
+                {
+                    wfsdb.saveEntryToDB(5);
+                    ids.Add(Convert.ToInt32(scalar(wfsdb, "select MAX(ID) from test_info")));
+                }
+                wfsdb.saveScanResultsToDB(new LinkedList<WirelessAPInfo>(new[] { ap("S" + k, (-60 - k).ToString(), "36", 5) }), ids[k]);
+            }
             wfsdb.saveValues("11", "property_fontSize");
             object tests = scalar(wfsdb, "select COUNT(*) from test_info");
             string file = Path.Combine(Path.GetTempPath(), "db-" + Guid.NewGuid() + ".wifiscanner");
@@ -123,6 +129,7 @@ namespace WiFiScanner.Tests
                 new SaveSession { LocationToExport = file }.Backup();
                 wfsdb.saveValues("8", "property_fontSize");
 
+                // A fresh data folder where the first scan has started: the imported ids shift by one.
                 WFSDBUtils.pathOfDB = freshPath;
                 Program.prepareDataFolder();
                 WFSDBUtils fresh = new WFSDBUtils();
@@ -131,16 +138,18 @@ namespace WiFiScanner.Tests
 
                 int last = Convert.ToInt32(scalar(fresh, "select MAX(ID) from test_info"));
                 Assert.Equal(Convert.ToInt64(tests) + 1, scalar(fresh, "select COUNT(*) from test_info"));
-                Assert.Equal("S2", scalar(fresh, "select bssid from test_scan_info where test_id = '" + last + "'"));
-                Assert.Equal(-72L, scalar(fresh, "select rssi from test_scan_info where test_id = '" + last + "'"));
-                Assert.Equal("S1", scalar(fresh, "select bssid from test_scan_info where test_id = '" + (last - 1) + "'"));
-                Assert.Equal(1L, scalar(fresh, "select COUNT(*) from test_scan_info where test_id = '" + last + "'"));
+                for (int k = 0; k < 12; k++)
+                {
+                    string test = "'" + (last - 11 + k) + "'";
+                    Assert.Equal(1L, scalar(fresh, "select COUNT(*) from test_scan_info where test_id = " + test));
+                    Assert.Equal(-60L - k, scalar(fresh, "select rssi from test_scan_info where bssid = 'S" + k + "' and test_id = " + test));
+                }
                 Assert.Equal("11", fresh.getFontSize());
             }
             finally
             {
                 WFSDBUtils.pathOfDB = dbPath;
-                wfsdb.permanentDelete(secondId);
+                ids.ForEach(wfsdb.permanentDelete);
                 File.Delete(file);
                 File.Delete(freshPath);
             }
