@@ -77,7 +77,8 @@ namespace WiFiScanner
         #region EventHandlers
         private void SpeedTestResults_Load(object sender, EventArgs e)
         {
-
+            // Showing the form binds the grid again, which shows every column; hide the inner ones.
+            fillGrid();
         }
 
         private void Center_Text()

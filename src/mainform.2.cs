@@ -574,10 +574,8 @@ namespace WiFiScanner
             Marshal.Copy(fontData, 0, fontPtr, dataLength);
             uint cFonts = 0;
             AddFontMemResourceEx(fontPtr, (uint)fontData.Length, IntPtr.Zero, ref cFonts);
-            PrivateFontCollection privateFonts = new PrivateFontCollection();
+            privateFonts = new PrivateFontCollection();
             privateFonts.AddMemoryFont(fontPtr, dataLength);
-            // The buffer is freed right after AddMemoryFont, while the family is still in use.
-            Marshal.FreeCoTaskMem(fontPtr);
 
             ff = privateFonts.Families[0];
 
@@ -604,11 +602,10 @@ namespace WiFiScanner
             Marshal.Copy(fontData, 0, fontPtr, dataLength);
             uint cFonts = 0;
             AddFontMemResourceEx(fontPtr, (uint)fontData.Length, IntPtr.Zero, ref cFonts);
-            PrivateFontCollection privateFonts = new PrivateFontCollection();
-            privateFonts.AddMemoryFont(fontPtr, dataLength);
-            Marshal.FreeCoTaskMem(fontPtr);
+            robotoFonts = new PrivateFontCollection();
+            robotoFonts.AddMemoryFont(fontPtr, dataLength);
 
-            fff = privateFonts.Families[0];
+            fff = robotoFonts.Families[0];
             fontRoboto = new Font(fff, 13f, FontStyle.Bold);
             labelDownloadSpeed.Font = fontRoboto;
             fontRoboto = new Font(fff, 8f, FontStyle.Bold);

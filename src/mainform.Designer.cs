@@ -257,7 +257,10 @@ namespace WiFiScanner
             this.splitContainer2.Location = new System.Drawing.Point(0, 0);
             this.splitContainer2.Name = "splitContainer2";
             this.splitContainer2.Size = new System.Drawing.Size(1292, 750);
-            this.splitContainer2.Panel1MinSize = 0;
+            // The code collapses the test list with SplitterDistance = 0. Mono unmaps a panel
+            // that is 0 pixels wide when the window is shown and never maps it again, so under
+            // Mono the collapsed list keeps 1 pixel (Mono raises a smaller distance to the minimum).
+            this.splitContainer2.Panel1MinSize = System.Type.GetType("Mono.Runtime") != null ? 1 : 0;
             this.splitContainer2.SplitterDistance = 200;
             this.splitContainer2.TabIndex = 0;
             this.splitContainer2.Panel1.Controls.Add(this.dgv_testInfo);
@@ -1008,14 +1011,17 @@ namespace WiFiScanner
         }
 
         /// <summary>
-        /// Sets up a filter radio drawn as a flat button; the checked one is blue with white text.
+        /// Sets up a filter radio drawn as a button; the handlers write the checked one in white
+        /// and the others in black. Mono draws a checked flat button white whatever its colours,
+        /// so the buttons are grey popup buttons, on which both texts read.
         /// </summary>
         private static void SetupFilterRadio(RadioButton radio, string name, string text, int x, int width, bool isChecked)
         {
             radio.Appearance = Appearance.Button;
+            radio.BackColor = Color.Gray;
             radio.Checked = isChecked;
-            radio.FlatAppearance.CheckedBackColor = Color.Blue;
-            radio.FlatStyle = FlatStyle.Flat;
+            radio.FlatStyle = FlatStyle.Popup;
+            radio.UseVisualStyleBackColor = false;
             radio.ForeColor = isChecked ? Color.White : Color.Black;
             radio.Location = new Point(x, 0);
             radio.Name = name;

@@ -237,6 +237,9 @@ namespace WiFiScanner
         /// alive for as long as controls use them.
         /// </summary>
         private System.Drawing.FontFamily ff;
+        // The collections that own ff and fff, kept for as long as their families are in use.
+        private System.Drawing.Text.PrivateFontCollection privateFonts;
+        private System.Drawing.Text.PrivateFontCollection robotoFonts;
 
         System.Drawing.Font font;
         private bool isAppUpFirst;

@@ -47,7 +47,7 @@ namespace WiFiScanner.Tests
                 WirelessAPInfo ap = aps[0];
                 Assert.Equal(new object[] { "F4:F2:6D:00:00:01", "TP-LINK Technologies Co., Ltd.", "6", "0", 2.4, "20", "n", "-50", "RSNA", "CCMP" },
                     new object[] { ap.BSSID, ap.VendorOUI, ap.Channel, ap.ChannelOffset, ap.ChannelBand, ap.ChannelWidth, ap.Radio, ap.RSSI, ap.Authentication, ap.Encryption });
-                Assert.Equal(new object[] { "2", "144", "DE", 5, "35", "ERP protection", "Yes (MDID 1234)", "Yes", "R1", true },
+                Assert.Equal(new object[] { "2", "144", "DE", 5, "35", "ERP", "Yes", "Yes", "R1", true },
                     new object[] { ap.NumberOfStreams, ap.MaxDataRate, ap.CountryCode, ap.ConnectedClients, ap.ChannelUtilization, ap.ProtectionMode, ap.R80211r, ap.WPS, ap.DeviceName, ap.IsConnected });
                 Assert.Equal("07 06 44 45", ap.ieData.Substring(0, 11));
                 ap = aps[1];
@@ -95,11 +95,11 @@ namespace WiFiScanner.Tests
             IeParser.TypeNSettings s = IeParser.Parse(bytes("0706555320010B1E 0B05 1700 FF 0000 " +
                 "3018 0100 000FAC02 0200 000FAC04 000FAC02 0100 000FAC02 0000 3603 015A00 " +
                 "DD17 0050F204 104A000110 1011000A 4F66666963652D415031 2A01 00" + htOperation(44, 0, 3)));
-            Assert.Equal(new object[] { "US", "Yes", "Office-AP1", "23", "100", "TKIP", "CCMP/TKIP", "Yes (MDID 5A01)", "HT mixed" },
+            Assert.Equal(new object[] { "US", "Yes", "Office-AP1", "23", "100", "TKIP", "CCMP/TKIP", "Yes", "Mixed" },
                 new object[] { s.CountryCode, s.WPS, s.DeviceName, s.ConnectedClients, s.ChannelUtilization, s.GCE, s.PCE, s.MobilityDomain, s.ProtectionMode });
             // ERP "use protection" wins over the HT protection mode; either element alone with no
             // protection gives None; no element at all leaves every default.
-            Assert.Equal("ERP protection", IeParser.Parse(bytes("2A0102" + htOperation(1, 0, 3))).ProtectionMode);
+            Assert.Equal("ERP", IeParser.Parse(bytes("2A0102" + htOperation(1, 0, 3))).ProtectionMode);
             Assert.Equal("None", IeParser.Parse(bytes("2A0101")).ProtectionMode);
             IeParser.TypeNSettings none = IeParser.Parse(new byte[0]);
             Assert.Equal(new object[] { "", "No", "0", "-1", "", "" }, new object[] { none.ProtectionMode, none.WPS, none.ConnectedClients, none.ChannelUtilization, none.MobilityDomain, none.CountryCode });

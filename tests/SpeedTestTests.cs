@@ -123,6 +123,8 @@ namespace WiFiScanner.Tests
             using (SpeedTestResults form = new SpeedTestResults())
             {
                 form.setListData(results);
+                form.Show();
+                Application.DoEvents();
                 DataGridView grid = (DataGridView)typeof(SpeedTestResults)
                     .GetField("dgv_SpeedTestResults", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
                 Assert.False(grid.Columns["ConDelay"].Visible);

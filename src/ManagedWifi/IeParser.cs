@@ -142,8 +142,9 @@ namespace ManagedWifi
                         }
                         break;
                     case TAG_MOBILITY_DOMAIN:
-                        if (data.Length >= 2)
-                            settings.MobilityDomain = "Yes (MDID " + (data[0] | data[1] << 8).ToString("X4") + ")";
+                        // Mobility domain ID (2 bytes) and FT policy (1): fast roaming, 802.11r.
+                        if (data.Length >= 3)
+                            settings.MobilityDomain = "Yes";
                         break;
                     case TAG_VENDOR_SPECIFIC_IE:
                         // Wi-Fi Simple Config: OUI 00-50-F2, type 4, then big-endian type/length
@@ -177,15 +178,15 @@ namespace ManagedWifi
         private static string ProtectionName(int erp, int htProtection)
         {
             if (erp >= 0 && (erp & 0x02) != 0)
-                return "ERP protection";
+                return "ERP";
             switch (htProtection)
             {
                 case 1:
-                    return "HT non-member";
+                    return "Non-member";
                 case 2:
                     return "HT 20 MHz";
                 case 3:
-                    return "HT mixed";
+                    return "Mixed";
             }
             if (erp >= 0 || htProtection >= 0)
                 return "None";
