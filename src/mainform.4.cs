@@ -968,7 +968,13 @@ namespace WiFiScanner
                 speedTestResults = new List<SpeedTestResultData>();
             }
             this.labelSpeedTestUpload.Text = "Connecting...";
-            string url = "http://" + getSelectedIP() + "/speedtest/upload/index.php";
+            string selectedIP = getSelectedIP();
+            // A custom server holds the URL of its download file; its upload page is on that host.
+            if ("Custom".Equals(speedTestServerName.Text) && Uri.IsWellFormedUriString(selectedIP, UriKind.Absolute))
+            {
+                selectedIP = new Uri(selectedIP).Authority;
+            }
+            string url = "http://" + selectedIP + "/speedtest/upload/index.php";
             if (url == null || url.Trim().Length < 1)
             {
                 wfsm.Log("before stopUploadTest upload url is not found " + url);

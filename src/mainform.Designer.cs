@@ -260,7 +260,7 @@ namespace WiFiScanner
             // The code collapses the test list with SplitterDistance = 0. Mono unmaps a panel
             // that is 0 pixels wide when the window is shown and never maps it again, so under
             // Mono the collapsed list keeps 1 pixel (Mono raises a smaller distance to the minimum).
-            this.splitContainer2.Panel1MinSize = System.Type.GetType("Mono.Runtime") != null ? 1 : 0;
+            this.splitContainer2.Panel1MinSize = IsMono ? 1 : 0;
             this.splitContainer2.SplitterDistance = 200;
             this.splitContainer2.TabIndex = 0;
             this.splitContainer2.Panel1.Controls.Add(this.dgv_testInfo);
@@ -270,7 +270,10 @@ namespace WiFiScanner
             // 
             this.dgv_testInfo.AutoGenerateColumns = false;
             this.dgv_testInfo.AllowUserToAddRows = false;
-            this.dgv_testInfo.AllowUserToDeleteRows = true;
+            // Mono's grid removes the selected rows on Delete without raising UserDeletingRow
+            // (deleteScan would neither ask nor delete the test from the database), so under
+            // Mono the list takes the Delete key itself (testInfoDeleteKeyOnMono).
+            this.dgv_testInfo.AllowUserToDeleteRows = !IsMono;
             this.dgv_testInfo.AllowUserToResizeRows = false;
             this.dgv_testInfo.BackgroundColor = System.Drawing.Color.White;
             this.dgv_testInfo.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
@@ -291,6 +294,10 @@ namespace WiFiScanner
             this.dgv_testInfo.CellMouseClick += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.fillScannedTestResult);
             this.dgv_testInfo.CellEndEdit += new System.Windows.Forms.DataGridViewCellEventHandler(this.UpdateScanTestName);
             this.dgv_testInfo.UserDeletingRow += new System.Windows.Forms.DataGridViewRowCancelEventHandler(this.deleteScan);
+            if (IsMono)
+            {
+                this.dgv_testInfo.KeyDown += new System.Windows.Forms.KeyEventHandler(this.testInfoDeleteKeyOnMono);
+            }
             this.dgv_testInfo.Paint += new System.Windows.Forms.PaintEventHandler(this.dgv_testInfo_Paint);
             this.deleteTestResult.HeaderText = "";
             this.deleteTestResult.Image = global::WiFiScanner.Properties.Resources.delete_btn;
@@ -947,6 +954,41 @@ namespace WiFiScanner
         }
 
         #endregion
+
+        /// <summary>
+        /// True when the program runs on Mono, whose controls differ from .NET's in the places
+        /// noted where this is read.
+        /// </summary>
+        private static readonly bool IsMono = System.Type.GetType("Mono.Runtime") != null;
+
+        /// <summary>
+        /// Delete in the test list under Mono: raises UserDeletingRow for the selected test as
+        /// .NET's grid does (deleteScan asks, refuses the running test and deletes it from the
+        /// database) and removes the row only when the handler did not cancel.
+        /// </summary>
+        private void testInfoDeleteKeyOnMono(object sender, KeyEventArgs e)
+        {
+            if (e.KeyCode != Keys.Delete || dgv_testInfo.IsCurrentCellInEditMode || dgv_testInfo.SelectedRows.Count == 0)
+            {
+                return;
+            }
+            DataGridViewRow row = dgv_testInfo.SelectedRows[0];
+            DataGridViewRowCancelEventArgs deleting = new DataGridViewRowCancelEventArgs(row);
+            deleteScan(dgv_testInfo, deleting);
+            if (!deleting.Cancel && row.Index >= 0)
+            {
+                System.Data.DataRowView item = row.DataBoundItem as System.Data.DataRowView;
+                if (item != null)
+                {
+                    item.Delete();
+                }
+                else
+                {
+                    dgv_testInfo.Rows.Remove(row);
+                }
+            }
+            e.Handled = true;
+        }
 
         /// <summary>
         /// The copy menu is the grid's context menu, so it would also open over the column

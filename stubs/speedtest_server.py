@@ -15,6 +15,7 @@ import ssl
 import subprocess
 import sys
 import tempfile
+import threading
 import time
 from http.server import BaseHTTPRequestHandler, HTTPServer
 
@@ -25,6 +26,13 @@ CHUNK = 16 * 1024
 class Handler(BaseHTTPRequestHandler):
     protocol_version = 'HTTP/1.1'
     options = None
+
+    def handle(self):
+        # A speed test ends by dropping the connection in the middle of a transfer.
+        try:
+            super().handle()
+        except (ConnectionError, ssl.SSLError):
+            self.close_connection = True
 
     def log_message(self, fmt, *args):
         if not self.options.quiet:
@@ -74,17 +82,14 @@ class Handler(BaseHTTPRequestHandler):
         """Moves total bytes in chunks through step, never faster than rate bytes a second."""
         done = 0
         start = time.monotonic()
-        try:
-            while done < total:
-                n = step(min(CHUNK, total - done))
-                if n <= 0:
-                    break
-                done += n
-                ahead = done / rate - (time.monotonic() - start)
-                if ahead > 0:
-                    time.sleep(ahead)
-        except (BrokenPipeError, ConnectionResetError, ssl.SSLError):
-            self.close_connection = True
+        while done < total:
+            n = step(min(CHUNK, total - done))
+            if n <= 0:
+                raise ConnectionResetError('client closed the connection')
+            done += n
+            ahead = done / rate - (time.monotonic() - start)
+            if ahead > 0:
+                time.sleep(ahead)
         return done
 
 
@@ -142,7 +147,6 @@ def main():
         print('certificate: %s' % cert, flush=True)
     for s in servers:
         print('listening on %s:%d' % s.server_address[:2], flush=True)
-    import threading
     for s in servers[1:]:
         threading.Thread(target=s.serve_forever, daemon=True).start()
     try:

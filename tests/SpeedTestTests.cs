@@ -87,12 +87,16 @@ namespace WiFiScanner.Tests
             uploader.UploadDidReceiveSample += delegate(Sample sample) { lock (samples) { samples.Add(sample); } };
             uploader.UploadDidFailedWithReason += delegate(string reason) { failure = reason; finished.Set(); };
             uploader.UpdateSpeedometerWithNewSpeedForUpload += delegate(double speed) { };
-            uploader.UploadDidFinished += delegate { finished.Set(); };
+            int finishes = 0;
+            uploader.UploadDidFinished += delegate { Interlocked.Increment(ref finishes); finished.Set(); };
             // The size mainform picks for a download of 8 Mbps: 8 * 1.5 * 30 megabits.
             uploader.startUploadOfSize((long)(8 * 1.5 * 30 * 1024 * 1024 / 8));
 
             Assert.True(finished.WaitOne(30000), "upload test did not end");
+            Thread.Sleep(500);
             Assert.Null(failure);
+            // Each finish starts the next step (a repeat); it must come once.
+            Assert.Equal(1, finishes);
             Assert.Equal(21, samples.Count);
             // The first sample also holds what the socket buffers took at once.
             samples.RemoveAt(0);

@@ -166,6 +166,9 @@ namespace WiFiScanner.SpeedTest
             }
         }
 
+        // Progress events arrive on several pool threads at once; taking them one at a time lets
+        // the first that reaches the sample limit finish the test and the rest see it stopped.
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         private void UploadProgressCallback(object sender, UploadProgressChangedEventArgs e)
         {
             try
