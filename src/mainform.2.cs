@@ -939,7 +939,14 @@ namespace WiFiScanner
                 selectedID = testId;
                 lastbssid = "";
                 if (e.ColumnIndex == 0)
-                    SendKeys.Send("{DEL}");
+                {
+                    // Mono's SendKeys delivers {DEL} as the keypad's period key, so there the
+                    // grid's Delete is raised directly.
+                    if (IsMono)
+                        testInfoDeleteKeyOnMono(dgv_testInfo, new KeyEventArgs(Keys.Delete));
+                    else
+                        SendKeys.Send("{DEL}");
+                }
                 drawGraph();
             }
             catch (Exception ex)
