@@ -65,7 +65,7 @@ namespace WiFiScanner
             this.label7 = new System.Windows.Forms.Label();
             this.FilterResetbutton = new System.Windows.Forms.Button();
             this.splitContainer3 = new System.Windows.Forms.SplitContainer();
-            this.dgv_scannedResults = new System.Windows.Forms.DataGridView();
+            this.dgv_scannedResults = new SortCompareGridView();
             this.id = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.test_id = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.checkbox = new System.Windows.Forms.DataGridViewCheckBoxColumn();
@@ -1110,6 +1110,39 @@ namespace WiFiScanner
             chart.Location = new Point(0, 0);
             chart.Name = name;
             chart.Size = new Size(400, 300);
+        }
+
+        /// <summary>
+        /// The scan grid. Mono's grid sorts by text or number itself and never raises SortCompare,
+        /// so under Mono this one orders the rows again through SortCompare, as .NET's grid does
+        /// (the channel column sorts by its number).
+        /// </summary>
+        private class SortCompareGridView : DataGridView
+        {
+            public override void Sort(DataGridViewColumn column, System.ComponentModel.ListSortDirection direction)
+            {
+                base.Sort(column, direction);
+                if (!IsMono || DataSource != null)
+                {
+                    return;
+                }
+                int sign = direction == System.ComponentModel.ListSortDirection.Ascending ? 1 : -1;
+                System.Collections.Generic.List<DataGridViewRow> rows = new System.Collections.Generic.List<DataGridViewRow>();
+                foreach (DataGridViewRow row in Rows)
+                {
+                    rows.Add(row);
+                }
+                // Rows the handler leaves alone keep base.Sort's order, which also keeps the sort stable.
+                rows.Sort((a, b) =>
+                {
+                    DataGridViewSortCompareEventArgs e = new DataGridViewSortCompareEventArgs(column,
+                        a.Cells[column.Index].Value, b.Cells[column.Index].Value, a.Index, b.Index);
+                    OnSortCompare(e);
+                    return e.Handled && e.SortResult != 0 ? sign * e.SortResult : a.Index.CompareTo(b.Index);
+                });
+                Rows.Clear();
+                Rows.AddRange(rows.ToArray());
+            }
         }
     }
 }
