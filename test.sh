@@ -5,6 +5,7 @@ cd "$(dirname "$0")"
 dotnet build tests/WiFiScanner.Tests.csproj -c Debug -nologo -v q
 export MONO_IOMAP=all
 runner="$HOME/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
+rm -f tests/bin/results.xml
 set +e
 xvfb-run -a -s "-screen 0 1400x900x24" mono "$runner" tests/bin/Debug/WiFiScanner.Tests.dll -parallel none -noshadow -xml tests/bin/results.xml
 rc=$?

@@ -681,15 +681,15 @@ namespace WiFiScanner
 
         #region  background worker
         /// <summary>
-        /// Runs off the UI thread. The timer is stopped here and started again in
-        /// RunWorkerCompleted, so scans never overlap however long one takes.
+        /// Runs off the UI thread. The timer is stopped here, on the UI thread through BeginInvoke,
+        /// and started again in RunWorkerCompleted, so scans never overlap however long one takes.
         /// </summary>
         private void bw_DoWork(object sender, DoWorkEventArgs e)
         {
             try
             {
                 ShowHideImage = true;
-                timer1.Stop();
+                this.BeginInvoke(new MethodInvoker(timer1.Stop));
                 ap = getAPs.GetWirelessInfo(osType);
                 wfsdb.saveScanResultsToDB(ap, scanning4Id);
             }

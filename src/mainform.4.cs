@@ -67,15 +67,15 @@ namespace WiFiScanner
         private void CopyGridViewRow(Object sender, ToolStripItemClickedEventArgs e)
         {
 
-            // Requires a selected row. Every cell value is read with ToString, so a null cell
-            // value throws.
+            // Requires a selected row.
             DataGridViewRow row = this.dgv_scannedResults.SelectedRows[0];
             String text = "";
 
             foreach (DataGridViewCell cell in row.Cells)
             {
-                // Empty cells are skipped so the comma-separated text has no blank entries.
-                if (!String.IsNullOrEmpty(cell.Value.ToString()))
+                // Empty cells and cells with no value are skipped so the comma-separated text has
+                // no blank entries.
+                if (cell.Value != null && !String.IsNullOrEmpty(cell.Value.ToString()))
                 {
                     if (String.IsNullOrEmpty(text))
                         text = cell.Value.ToString();

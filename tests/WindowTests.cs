@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using WiFiScannerDB;
 using Xunit;
@@ -42,6 +44,12 @@ namespace WiFiScanner.Tests
             typeof(mainform).GetMethod(name, Any).Invoke(form, args);
         }
 
+        private static void pump()
+        {
+            Thread.Sleep(25);
+            Application.DoEvents();
+        }
+
         [Fact]
         public void OnlyADebugBuildPassesTheLicenceGate()
         {
@@ -76,6 +84,39 @@ namespace WiFiScanner.Tests
         public void ChannelSortsAsNumbersAndCopyTakesTheSelectedRow()
         {
             DataGridView grid = member<DataGridView>("dgv_scannedResults");
+            // Copy takes a row as the window's own scan of the WLAN stand-in fills it, with cells left empty.
+            string file = Path.GetTempFileName();
+            string saved = Environment.GetEnvironmentVariable("WFS_RADIO_FILE");
+            Environment.SetEnvironmentVariable("WFS_RADIO_FILE", file);
+            try
+            {
+                File.WriteAllText(file, "[bss]\nssid: Attic\nbssid: 00:14:6C:00:00:01\nrssi: -50\nfrequency: 2412000\nphy: ERP\n" +
+                    "[bss]\nssid: Cellar\nbssid: 00:0B:86:00:00:02\nrssi: -70\nfrequency: 5180000\nphy: OFDM\n");
+                Func<DataGridViewRow> cellar = () => grid.Rows.Cast<DataGridViewRow>().FirstOrDefault(r => "Cellar".Equals(r.Cells["ssid"].Value));
+                // The scan started on load ends first; then one timer tick scans the file.
+                BackgroundWorker scan = member<BackgroundWorker>("bw");
+                for (int i = 0; i < 400 && scan.IsBusy; i++)
+                    pump();
+                call("timerwalakaam");
+                for (int i = 0; i < 400 && cellar() == null; i++)
+                    pump();
+                grid.ClearSelection();
+                cellar().Selected = true;
+                call("CopyGridViewRow", null, null);
+                string copied = Clipboard.GetText();
+                Assert.Contains("Cellar, 00:0B:86:00:00:02", copied);
+                Assert.DoesNotContain("Attic", copied);
+                // The fills that drawing the grid started end before the window closes.
+                for (int i = 0; i < 20; i++)
+                    pump();
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("WFS_RADIO_FILE", saved);
+                File.Delete(file);
+            }
+
+            // Channel sorts as a number.
             grid.Rows.Clear();
             foreach (string channel in new[] { "149", "6", "36 , +1", "11" })
             {
@@ -87,12 +128,6 @@ namespace WiFiScanner.Tests
             }
             grid.Sort(grid.Columns["channel"], System.ComponentModel.ListSortDirection.Ascending);
             Assert.Equal(new[] { "6", "11", "36 , +1", "149" }, grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["channel"].Value.ToString()));
-
-            grid.ClearSelection();
-            grid.Rows[1].Selected = true;
-            call("CopyGridViewRow", null, null);
-            Assert.Contains("net11", Clipboard.GetText());
-            Assert.DoesNotContain("net6", Clipboard.GetText());
         }
 
         [Fact]
