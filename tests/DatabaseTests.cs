@@ -98,6 +98,8 @@ namespace WiFiScanner.Tests
         public void SpeedTestServersAreReplacedWithDeleteStar()
         {
             TestServer server = new TestServer { ipAddress = "127.0.0.1", name = "here", updatedDate = 1234 };
+            // Servers a started program saved in the same data folder go first.
+            wfsdb.deleteAllSpeedTestServers();
             wfsdb.insertSpeedTestServers(new ArrayList { server, server });
             Assert.Equal(1234L, wfsdb.getMaxUpdateTimeForSpeedTestServers());
 
