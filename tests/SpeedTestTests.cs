@@ -103,6 +103,53 @@ namespace WiFiScanner.Tests
             assertRate(samples);
         }
 
+        [Fact]
+        public void TransfersThatEndBeforeTwentyOneSamplesReportTheirFinish()
+        {
+            // A download of a small file from a listener that sends it at once and closes.
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            ThreadPool.QueueUserWorkItem(delegate
+            {
+                using (TcpClient client = listener.AcceptTcpClient())
+                {
+                    NetworkStream stream = client.GetStream();
+                    stream.Read(new byte[4096], 0, 4096);
+                    byte[] reply = System.Text.Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: 1000\r\nConnection: close\r\n\r\n" + new string('0', 1000));
+                    stream.Write(reply, 0, reply.Length);
+                }
+            });
+            HttpDownloader downloader = new HttpDownloader("http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/speedtest/512MB.zip");
+            string failure = null;
+            int finishes = 0;
+            ManualResetEvent finished = new ManualResetEvent(false);
+            downloader.didReceiveConnectionDelay += delegate(float delay) { };
+            downloader.downloadDidFailedWithReason += delegate(string reason) { failure = reason; finished.Set(); };
+            downloader.downloadDidReceiveSample += delegate(Sample sample) { };
+            downloader.updateSpeedometerWithNewSpeed += delegate(double speed) { };
+            downloader.downloadDidFinished += delegate { Interlocked.Increment(ref finishes); finished.Set(); };
+            downloader.startDownload();
+            Assert.True(finished.WaitOne(10000), "download test did not end");
+            listener.Stop();
+            Assert.Null(failure);
+            Assert.Equal(1, finishes);
+
+            // An upload of a size the stand-in server takes in well under a second.
+            startServer();
+            HttpUploader uploader = new HttpUploader("http://127.0.0.1:" + port + "/speedtest/upload/index.php");
+            finishes = 0;
+            finished.Reset();
+            uploader.UploadDidReceiveSample += delegate(Sample sample) { };
+            uploader.UploadDidFailedWithReason += delegate(string reason) { failure = reason; finished.Set(); };
+            uploader.UpdateSpeedometerWithNewSpeedForUpload += delegate(double speed) { };
+            uploader.UploadDidFinished += delegate { Interlocked.Increment(ref finishes); finished.Set(); };
+            uploader.startUploadOfSize(100000);
+            Assert.True(finished.WaitOne(10000), "upload test did not end");
+            Thread.Sleep(500);
+            Assert.Null(failure);
+            Assert.Equal(1, finishes);
+        }
+
         private static void assertRate(ArrayList samples)
         {
             long bytes = 0, time = 0;

@@ -11,7 +11,8 @@ namespace WiFiScanner.SpeedTest
     /// <summary>
     /// Runs one HTTP download test and reports through the delegate fields, which are invoked
     /// without null checks, so all must be set before startDownload. Delay comes with the first
-    /// progress event, a sample every 500 ms or more, and the test ends after 21 samples.
+    /// progress event, a sample every 500 ms or more, and the test ends after 21 samples or when
+    /// the download ends, whichever comes first.
     /// </summary>
     class HttpDownloader
     {
@@ -133,6 +134,9 @@ namespace WiFiScanner.SpeedTest
             }
         }
 
+        // Progress and completion events arrive on several pool threads at once; taking them one
+        // at a time keeps the samples in order and lets only one of them finish the test.
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         void client_DownloadProgressChanged(object sender, DownloadProgressChangedEventArgs e)
         {
             try
@@ -221,6 +225,7 @@ namespace WiFiScanner.SpeedTest
 
         }
 
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         void client_DownloadFileCompleted(object sender, AsyncCompletedEventArgs e)
         {
             String error = e.Error != null ? e.Error.ToString() : null;
@@ -242,12 +247,17 @@ namespace WiFiScanner.SpeedTest
                     wfsm.Log("Error if occeed in download complete...Message " + e.Error.Message);
                     wfsm.Log("Error if occeed in download complete..." + e.Error.ToString());
 
-                    // A cancel from stopHttpDownloader completes with this message and is not
+                    // A cancel from stopHttpDownloader completes as cancelled and is not
                     // reported as a failure.
-                    if(!e.Error.Message.Equals("The request was aborted: The request was canceled.")){
+                    if(!e.Cancelled){
                         downloadDidFailedWithReason(e.Error.Message);
                     }
 
+                }
+                // A download that ends on its own before the sample limit still ends the test.
+                else if (!e.Cancelled)
+                {
+                    downloadDidFinished();
                 }
             }
             catch (WebException ep)

@@ -52,7 +52,7 @@ namespace WiFiScanner.SpeedTest
                 byte[] myData = new byte[uploadSizeInBytes];
                 wfsm.Log("httpUploader: totalNoOfData " + uploadSizeInBytes);
 
-                uploadWebClient.UploadFileCompleted += new UploadFileCompletedEventHandler(UploadFileCompletedCallback);
+                uploadWebClient.UploadDataCompleted += new UploadDataCompletedEventHandler(UploadFileCompletedCallback);
                 uploadWebClient.UploadProgressChanged += new UploadProgressChangedEventHandler(UploadProgressCallback);
 
                 uploadStopWatch = new Stopwatch();
@@ -112,18 +112,18 @@ namespace WiFiScanner.SpeedTest
         }
 
         /// <summary>
-        /// Only UploadFileCompleted is subscribed while UploadDataAsync is started, so this handler
-        /// is wired to the file-upload event only.
+        /// Wired to UploadDataCompleted, the event that UploadDataAsync raises when the upload
+        /// ends, fails or is cancelled; taken one at a time with the progress events, so only one
+        /// of them finishes the test.
         /// </summary>
-        private void UploadFileCompletedCallback(object sender, UploadFileCompletedEventArgs e)
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
+        private void UploadFileCompletedCallback(object sender, UploadDataCompletedEventArgs e)
         {
             wfsm.Log("AFter UploadFileCompletedCallback..");
 
             try
             {
-                // When e.Error is null this throws NullReferenceException, caught below, so the
-                // success path ends in the catch.
-                string error = e.Error.ToString();
+                string error = e.Error != null ? e.Error.ToString() : null;
 
                 wfsm.Log("UploadFileCompletedCallback: (" + error + ")");
 
@@ -142,13 +142,16 @@ namespace WiFiScanner.SpeedTest
                     wfsm.Log("Error if occeed in upload complete...Data " + e.Error.Data);
                     wfsm.Log("Error if occeed in upload complete...Message " + e.Error.Message);
                     wfsm.Log("Error if occeed in upload complete..." + e.Error.ToString());
-                    // Compared with the exact English message, so a cancellation from
-                    // stopHttpUploader is not reported as a failure, but only under that message
-                    // text.
-                    if (!e.Error.Message.Equals("The request was aborted: The request was canceled."))
+                    // A cancellation from stopHttpUploader is not reported as a failure.
+                    if (!e.Cancelled)
                     {
                         this.UploadDidFailedWithReason(e.Error.Message);
                     }
+                }
+                // An upload that ends on its own before the sample limit still ends the test.
+                else if (!e.Cancelled)
+                {
+                    this.UploadDidFinished();
                 }
             }
             catch (WebException er)
