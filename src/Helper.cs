@@ -36,7 +36,8 @@ static class Helper
             // Number receives the length of the hex size text; the data starts after it and its CR
             // LF, hence the +2.
             int Len = GetNextHex(Data, 0, ref Number);
-            MS.Write(Data, Number + 2, Len);
+            // A first chunk that runs past the buffer gives only the bytes received.
+            MS.Write(Data, Number + 2, Math.Min(Len, Data.Length - Number - 2));
 
             // Skips the size text, CR LF, the chunk data and the CR LF that ends it: with a
             // 3-digit size of 0x1f4, the next header starts at 500 + 3 + 4 = 507.
@@ -51,10 +52,10 @@ static class Helper
                 {
                     int MOd = loc + Number + 2 + ChunkSize;
                     // The final chunk runs past the buffer, so only the bytes received are
-                    // written, less one, and decoding stops there.
+                    // written, and decoding stops there.
                     if (MOd > Data.Length)
                     {
-                        MS.Write(Data, loc + Number + 2, Data.Length - loc - Number - 3);
+                        MS.Write(Data, loc + Number + 2, Data.Length - loc - Number - 2);
                         string xx = Encoding.ASCII.GetString(Data);
                         return MS.ToArray();
                     }
@@ -166,28 +167,29 @@ static class Helper
         mySslStream.Write(SendBuffer, 0, SendBuffer.Length);
         System.Threading.Thread.Sleep(2000);
 
-        // Polls up to 60 times, sleeping 100 ms when nothing is waiting.
+        // Polls up to 60 times, sleeping 100 ms when nothing is waiting. After a read that gave
+        // data it reads again at once: the TLS layer may hold decrypted bytes the socket no
+        // longer shows.
+        int bytes = 0;
         for (int i = 0; i < 60; i++)
         {
-            if (Soc.Available > 0)
+            if (bytes > 0 || Soc.Available > 0)
             {
-                int bytes = 0;
                 try
                 {
                     bytes = mySslStream.Read(ResultBuffer, 0, ResultBuffer.Length);
                     MemResult.Write(ResultBuffer, 0, bytes);
-                    string Xwe = Encoding.UTF8.GetString(MemResult.ToArray());
-                    int ii = Xwe.IndexOf(Environment.NewLine + Environment.NewLine);
-                    // Stops once a blank line ending the headers is seen more than 10 characters
-                    // in and at least 10 bytes of body follow it.
-                    if (ii > 10 && MemResult.Length > ii + 10) { i = 60; }
+                    // Stops when the server closes the connection, once the whole page is in.
+                    if (bytes == 0) { i = 60; }
                 }
                 catch (Exception ex)
                 {
 
                     mySslStream.Close();
                     Soc.Close();
-                    return new MemoryStream();
+                    // A read error or timeout keeps what was received; with nothing received
+                    // the caller gets null, as for a failed handshake.
+                    return MemResult.Length > 0 ? MemResult : null;
                 }
             }
             else { System.Threading.Thread.Sleep(100); }

@@ -86,6 +86,7 @@ namespace WiFiScanner
             Graphics g = this.CreateGraphics();
             double pad = (this.Width / 2) - (g.MeasureString(this.Text.Trim(), this.Font).Width / 2);
             double spaceLen = g.MeasureString(" ", this.Font).Width;
+            g.Dispose();
             string spaces = " ";
             for (double i = 0; i + spaceLen < pad; i += spaceLen)
             {

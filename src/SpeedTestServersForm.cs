@@ -48,7 +48,7 @@ namespace WiFiScanner
                 {
                     // A Custom entry with no usable address shows a prompt instead of its name,
                     // and selecting that prompt is refused below.
-                    if ((ts.ipAddress == null) || (ts.ipAddress.Equals("") || (ts.ipAddress.Equals("http://", StringComparison.OrdinalIgnoreCase)) || (ts.ipAddress.Equals("http://", StringComparison.OrdinalIgnoreCase))))
+                    if ((ts.ipAddress == null) || (ts.ipAddress.Equals("") || (ts.ipAddress.Equals("http://", StringComparison.OrdinalIgnoreCase)) || (ts.ipAddress.Equals("https://", StringComparison.OrdinalIgnoreCase))))
                     {
                         itm.Text = "Go to preferences to set a custom server";
                         itm.SubItems.Add("");

@@ -250,8 +250,8 @@ namespace WiFiScanner.SpeedTest
                 downsSpeed = downsSpeed + dSpeed;
                 upSpeed = upSpeed + uSpeed;
 
-                // Zero stands for "not set yet", so a zero reading is replaced by the next value;
-                // for the minimums a genuine 0 Mbps is lost and the next test's speed is kept.
+                // Zero stands for "not set yet" for the maximums, so a zero reading is replaced by
+                // the next value; the minimums start from the first test, so a genuine 0 Mbps stays.
                 if (maxDelay == 0)
                 {
                     maxDelay = delay;
@@ -285,7 +285,7 @@ namespace WiFiScanner.SpeedTest
 
 
                 //Download Speed
-                if (minDSpeed == 0)
+                if (speedTestResult == list[0])
                 {
                     minDSpeed = dSpeed;
                 }
@@ -295,7 +295,7 @@ namespace WiFiScanner.SpeedTest
                 }
 
                 //Upload Speed
-                if (minUSpeed == 0)
+                if (speedTestResult == list[0])
                 {
                     minUSpeed = uSpeed;
                 }
