@@ -97,15 +97,41 @@ namespace WiFiScanner.Tests
         [Fact]
         public void SpeedTestServersAreReplacedWithDeleteStar()
         {
-            TestServer server = new TestServer { ipAddress = "127.0.0.1", name = "here", updatedDate = 1234 };
+            // The program stamps servers with the time in milliseconds, beyond int range.
+            TestServer server = new TestServer { ipAddress = "127.0.0.1", name = "here", updatedDate = mainform.CurrentTimeMillis() };
             // Servers a started program saved in the same data folder go first.
             wfsdb.deleteAllSpeedTestServers();
             wfsdb.insertSpeedTestServers(new ArrayList { server, server });
-            Assert.Equal(1234L, wfsdb.getMaxUpdateTimeForSpeedTestServers());
+            Assert.Equal(server.updatedDate, wfsdb.getMaxUpdateTimeForSpeedTestServers());
 
             wfsdb.deleteAllSpeedTestServers();
 
             Assert.Empty(wfsdb.getAllSpeedTestServers());
+        }
+
+        [Fact]
+        public void SettingsReadsGiveTheSavedValuesAndReleaseTheConnection()
+        {
+            string fontSize = wfsdb.getFontSize(), interval = wfsdb.getRepeatInterval();
+            wfsdb.saveValues("10", "property_fontSize");
+            wfsdb.saveValues("30", "property_repeatInterval");
+            try
+            {
+                // As the Preferences window reads them, one after another on one instance.
+                Func<object>[] reads = { () => wfsdb.getFontSize(), () => wfsdb.getRepeatInterval(), () => wfsdb.getCustomeServer(),
+                    () => wfsdb.getProperty("property_showhidden"), () => wfsdb.getTestRepeatEnable(), () => wfsdb.getSpeedTestAutomatically() };
+                Assert.Equal(new object[] { "10", "30" }, reads.Take(2).Select(read => read()));
+                foreach (Func<object> read in reads)
+                {
+                    read();
+                    Assert.Equal(System.Data.ConnectionState.Closed, wfsdb.myConnection.State);
+                }
+            }
+            finally
+            {
+                wfsdb.saveValues(fontSize, "property_fontSize");
+                wfsdb.saveValues(interval, "property_repeatInterval");
+            }
         }
 
         [Fact]
@@ -119,7 +145,9 @@ namespace WiFiScanner.Tests
                     wfsdb.saveEntryToDB(5);
                     ids.Add(Convert.ToInt32(scalar(wfsdb, "select MAX(ID) from test_info")));
                 }
-                wfsdb.saveScanResultsToDB(new LinkedList<WirelessAPInfo>(new[] { ap("S" + k, (-60 - k).ToString(), "36", 5) }), ids[k]);
+                WirelessAPInfo scanned = ap("S" + k, (-60 - k).ToString(), "36", 5);
+                scanned.ProtectionMode = "ERP" + k;
+                wfsdb.saveScanResultsToDB(new LinkedList<WirelessAPInfo>(new[] { scanned }), ids[k]);
             }
             wfsdb.saveValues("11", "property_fontSize");
             object tests = scalar(wfsdb, "select COUNT(*) from test_info");
@@ -145,6 +173,7 @@ namespace WiFiScanner.Tests
                     string test = "'" + (last - 11 + k) + "'";
                     Assert.Equal(1L, scalar(fresh, "select COUNT(*) from test_scan_info where test_id = " + test));
                     Assert.Equal(-60L - k, scalar(fresh, "select rssi from test_scan_info where bssid = 'S" + k + "' and test_id = " + test));
+                    Assert.Equal("ERP" + k, scalar(fresh, "select protectionMode from test_scan_info where test_id = " + test));
                 }
                 Assert.Equal("11", fresh.getFontSize());
             }

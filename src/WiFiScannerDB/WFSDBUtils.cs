@@ -257,7 +257,8 @@ namespace WiFiScannerDB
         }
 
         /// <summary>
-        /// update_time is written as a 32-bit int, so updatedDate must stay within int range.
+        /// update_time is written as the whole long, the milliseconds since 1970 that
+        /// getMaxUpdateTimeForSpeedTestServers gives back.
         /// executeIDQuery logs its own errors, so one failing server does not stop the rest.
         /// </summary>
         public void insertSpeedTestServers(ArrayList testServers)
@@ -269,7 +270,7 @@ namespace WiFiScannerDB
                 {
                     wfsm.Log("befor inserting TestServer " + ser.ipAddress + "  " + ser.name);
                     String query = "insert into speed_test_servers(ip_address,server_name,update_time) values(?,?,?)";
-                    executeIDQuery(query, asText(ser.ipAddress), asText(ser.name), (int)ser.updatedDate);
+                    executeIDQuery(query, asText(ser.ipAddress), asText(ser.name), ser.updatedDate);
                 }
             }
             catch (Exception ep)
@@ -483,6 +484,11 @@ namespace WiFiScannerDB
             {
                 return list;
             }
+            finally
+            {
+                //at last release connection
+                ReleaseDBConnection();
+            }
         }
 
         /// <summary>
@@ -513,12 +519,18 @@ namespace WiFiScannerDB
                         fontSize = reader["property_value"].ToString();
                     }
                 }
+                reader.Close();
                 return fontSize;
             }
             catch (Exception)
             {
 
                 return fontSize;
+            }
+            finally
+            {
+                //at last release connection
+                ReleaseDBConnection();
             }
         }
 
@@ -539,12 +551,18 @@ namespace WiFiScannerDB
                         customServer = reader["property_value"].ToString();
                     }
                 }
+                reader.Close();
                 return customServer;
             }
             catch (Exception)
             {
 
                 return customServer;
+            }
+            finally
+            {
+                //at last release connection
+                ReleaseDBConnection();
             }
         }
 
@@ -565,12 +583,18 @@ namespace WiFiScannerDB
                         repeatInterval = reader["property_value"].ToString();
                     }
                 }
+                reader.Close();
                 return repeatInterval;
             }
             catch (Exception)
             {
 
                 return repeatInterval;
+            }
+            finally
+            {
+                //at last release connection
+                ReleaseDBConnection();
             }
         }
 
@@ -593,11 +617,17 @@ namespace WiFiScannerDB
                         enabled = reader["property_value"].ToString();
                     }
                 }
+                reader.Close();
                 return Convert.ToBoolean(enabled);
             }
             catch (Exception)
             {
                 return Convert.ToBoolean(enabled);
+            }
+            finally
+            {
+                //at last release connection
+                ReleaseDBConnection();
             }
         }
 
@@ -618,12 +648,18 @@ namespace WiFiScannerDB
                         repeatTest = reader["property_value"].ToString();
                     }
                 }
+                reader.Close();
                 return repeatTest;
             }
             catch (Exception)
             {
 
                 return repeatTest;
+            }
+            finally
+            {
+                //at last release connection
+                ReleaseDBConnection();
             }
         }
 
@@ -641,12 +677,18 @@ namespace WiFiScannerDB
                         st_automatic = reader["property_value"].ToString();
                     }
                 }
+                reader.Close();
                 return st_automatic;
             }
             catch (Exception)
             {
 
                 return st_automatic;
+            }
+            finally
+            {
+                //at last release connection
+                ReleaseDBConnection();
             }
         }
         
@@ -675,6 +717,11 @@ namespace WiFiScannerDB
             catch (Exception)
             {
                 return list;
+            }
+            finally
+            {
+                //at last release connection
+                ReleaseDBConnection();
             }
         }
 
