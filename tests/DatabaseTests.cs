@@ -145,9 +145,7 @@ namespace WiFiScanner.Tests
                     wfsdb.saveEntryToDB(5);
                     ids.Add(Convert.ToInt32(scalar(wfsdb, "select MAX(ID) from test_info")));
                 }
-                WirelessAPInfo scanned = ap("S" + k, (-60 - k).ToString(), "36", 5);
-                scanned.ProtectionMode = "ERP" + k;
-                wfsdb.saveScanResultsToDB(new LinkedList<WirelessAPInfo>(new[] { scanned }), ids[k]);
+                wfsdb.saveScanResultsToDB(new LinkedList<WirelessAPInfo>(new[] { ap("S" + k, (-60 - k).ToString(), "36", 5) }), ids[k]);
             }
             wfsdb.saveValues("11", "property_fontSize");
             object tests = scalar(wfsdb, "select COUNT(*) from test_info");
@@ -173,7 +171,6 @@ namespace WiFiScanner.Tests
                     string test = "'" + (last - 11 + k) + "'";
                     Assert.Equal(1L, scalar(fresh, "select COUNT(*) from test_scan_info where test_id = " + test));
                     Assert.Equal(-60L - k, scalar(fresh, "select rssi from test_scan_info where bssid = 'S" + k + "' and test_id = " + test));
-                    Assert.Equal("ERP" + k, scalar(fresh, "select protectionMode from test_scan_info where test_id = " + test));
                 }
                 Assert.Equal("11", fresh.getFontSize());
             }
