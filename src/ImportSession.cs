@@ -103,6 +103,7 @@ namespace WiFiScanner
             dt = new DataTable();
             da = new OleDbDataAdapter(cmdSelectNetwork);
             da.Fill(dt);
+            connSession.Close();
 
             foreach (DataRow dr in dt.Rows)
             {
