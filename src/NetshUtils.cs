@@ -76,6 +76,7 @@ namespace WiFiScanner
                     str = process.StandardOutput.ReadToEnd();
                 }
                 catch { }
+                process.Dispose();
                 return str;
             }
             catch (Exception e)
@@ -101,6 +102,7 @@ namespace WiFiScanner
             pProcess.StartInfo = procStartInfo;
             pProcess.Start();
             string result = pProcess.StandardOutput.ReadToEnd();
+            pProcess.Dispose();
             return result;
         }
 
@@ -428,7 +430,7 @@ namespace WiFiScanner
             ArrayList drList = new ArrayList();
             for (int i = 1; i <= streamNumber; i++)
             {
-                double baseValue_dataRate = getBaseValueForDataRate(streamNumber, channelWidth);
+                double baseValue_dataRate = getBaseValueForDataRate(i, channelWidth);
                 double nextValue = 0;
                 double immediateValue = 0;
                 for (int j = 1; j <= high_efficiency_streams; j++)
@@ -522,12 +524,11 @@ namespace WiFiScanner
             int high_efficiency_streams = 8;
             int channelWidth = Convert.ToInt32(ap.ChannelWidth);
             ArrayList drList = new ArrayList();
-            // Each pass takes its base from the total stream count rather than from i. Later
-            // passes therefore produce the same sums, and the Contains checks keep duplicates out
-            // of the list.
+            // Each pass takes its base from its own stream count i, so the list holds the rates of
+            // every stream count; the Contains checks keep duplicates out of the list.
             for (int i = 1; i <= typeSetting.Streams; i++)
             {
-                double baseValue_dataRate = getBaseValueForDataRate(typeSetting.Streams, channelWidth);
+                double baseValue_dataRate = getBaseValueForDataRate(i, channelWidth);
                 double nextValue = 0;
                 double immediateValue = 0;
                 for (int j = 1; j <= high_efficiency_streams; j++)
@@ -1014,7 +1015,7 @@ namespace WiFiScanner
                 // there are times when the reported Internet availability disagrees
                 // with the actual availability, so we try to ping some external
                 // sites to see if we really do have Internet access
-                Ping ping = new Ping();
+                using (Ping ping = new Ping())
                 foreach (string host in hosts_to_ping)
                 {
                     try
@@ -1127,10 +1128,10 @@ namespace WiFiScanner
                         }
                         if (xmlDoc.SelectSingleNode("/scan/result[" + i + "]/channel") != null)
                         {
-                            // Converting the channel to an integer throws if it was never set or
-                            // is not numeric. That failure aborts the whole parse through the
-                            // outer catch.
-                            if (xmlDoc.SelectSingleNode("/scan/result[" + i + "]/channel").InnerText != null || xmlDoc.SelectSingleNode("/scan/result[" + i + "]/channel").InnerText.Length > 0)
+                            // An empty channel element leaves the channel at "0". Converting the
+                            // channel to an integer throws if it is not numeric. That failure
+                            // aborts the whole parse through the outer catch.
+                            if (xmlDoc.SelectSingleNode("/scan/result[" + i + "]/channel").InnerText != null && xmlDoc.SelectSingleNode("/scan/result[" + i + "]/channel").InnerText.Length > 0)
                             {
                                 ap.Channel = convertFrequencyToChannel(xmlDoc.SelectSingleNode("/scan/result[" + i + "]/channel").InnerText);
                             }
@@ -1199,8 +1200,9 @@ namespace WiFiScanner
 
         /// <summary>
         /// Takes kHz and divides it to MHz before applying the 2.4 GHz formula. For example,
-        /// 2437000 gives (2437 - 2412) / 5 + 1 = 6. A 5 GHz value such as 5180000 gives 554, which
-        /// is above 100 and returns "-100". Input that is not numeric is returned unchanged.
+        /// 2437000 gives (2437 - 2412) / 5 + 1 = 6. A 5 GHz value such as 5180000 gives
+        /// (5180 - 5000) / 5 = 36. A 2.4 GHz formula result above 100 returns "-100". Input that
+        /// is not numeric is returned unchanged.
         /// </summary>
         public static string convertFrequencyToChannel(string freq)
         {
@@ -1209,6 +1211,10 @@ namespace WiFiScanner
                 int numF = Convert.ToInt32(freq) / 1000;
                 int startat = 2412;
                 int step = 5;
+                if (numF > 5000)
+                {
+                    return "" + (numF - 5000) / step;
+                }
                 int ch = ((numF - startat) / step) + 1;
                 int count = Math.Abs(ch);
                 if (count > 100)

@@ -71,9 +71,9 @@ namespace WiFiScanner
         public string GetVendorName(string bssid)
         {
             // Lookup keys must match the file's code format exactly, using the first eight
-            // characters of the address.
+            // characters of the address. A prefix not in the table gives "Unknown".
             bssid = bssid.Remove(8);
-            string name=ouiwrap.assignedCodes[bssid].ToString();
+            string name=(string)ouiwrap.assignedCodes[bssid] ?? "Unknown";
             return name;
         }
     }

@@ -18,13 +18,12 @@ namespace WiFiScanner
 
         /// <summary>
         /// Keeps only the first eight characters, the "XX:XX:XX" vendor prefix; an input of eight
-        /// characters or fewer makes Remove throw.
+        /// characters or fewer makes Remove throw. A prefix not in the table gives "Unknown".
         /// </summary>
         public string GetVendorName(string bssid)
         {
             bssid = bssid.Remove(8);
-            OuiWrapper oui = new OuiWrapper();
-            string name = oui.assignedCodes[bssid].ToString();
+            string name = (string)assignedCodes[bssid] ?? "Unknown";
             return name;
         }
     }

@@ -53,12 +53,13 @@ namespace WiFiScanner
         private string r80211r;
 
         /// <summary>
-        /// Defaults let a partly filled access point still display. RSSI and channel start at "0",
-        /// width at "20", band at 2.4, vendor at "Unknown", and WPS and IBSS at "No".
+        /// Defaults let a partly filled access point still display. BSSID starts empty, RSSI and
+        /// channel at "0", width at "20", band at 2.4, vendor at "Unknown", and WPS and IBSS at "No".
         /// </summary>
         public WirelessAPInfo()
         {
             ssid = "";
+            bssid = "";
             rssi = "0";
             channel = "0";
             channelBand = 2.4;

@@ -120,7 +120,7 @@ namespace WIFiScanner
             for (int streams = 1; streams <= typeSetting.Streams; streams++)
             {
                 // get base data rate according to streams and bandwidth
-                double baseValue = getBaseValueForDataRate(typeSetting.Streams, bandwidth);
+                double baseValue = getBaseValueForDataRate(streams, bandwidth);
 
                 // var to keep sum of supported rates
                 double baseRate = 0;

@@ -76,9 +76,9 @@ namespace WiFiScanner
 				case "integer":
 					// Parse uses the current culture and throws on malformed text, which stops the
 					// load at this entry.
-					return Int32.Parse(val.Value);
+					return Int64.Parse(val.Value);
 				case "real":
-					return Single.Parse(val.Value);
+					return Single.Parse(val.Value, System.Globalization.CultureInfo.InvariantCulture);
 				case "true":
 					return true;
 				case "false":

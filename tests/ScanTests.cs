@@ -50,11 +50,14 @@ namespace WiFiScanner.Tests
                 Assert.Equal(new object[] { "2", "144", "DE", 5, "35", "ERP", "Yes", "Yes", "R1", true },
                     new object[] { ap.NumberOfStreams, ap.MaxDataRate, ap.CountryCode, ap.ConnectedClients, ap.ChannelUtilization, ap.ProtectionMode, ap.R80211r, ap.WPS, ap.DeviceName, ap.IsConnected });
                 Assert.Equal("07 06 44 45", ap.ieData.Substring(0, 11));
+                // The supported rates begin with the one-stream rates.
+                Assert.StartsWith("7.2, 14.4, ", ap.SupportedDataRates);
                 ap = aps[1];
                 Assert.Equal(new object[] { "Aruba Networks", "44", "-1", 5.0, "40", "3", "450", "No", false },
                     new object[] { ap.VendorOUI, ap.Channel, ap.ChannelOffset, ap.ChannelBand, ap.ChannelWidth, ap.NumberOfStreams, ap.MaxDataRate, ap.WPS, ap.IsConnected });
                 ap = aps[2];
                 Assert.Equal(new object[] { "Unknown", "0", "b", "", "" }, new object[] { ap.VendorOUI, ap.RSSI, ap.Radio, ap.NumberOfStreams, ap.MaxDataRate });
+                Assert.Equal("Unknown", OUIManager.getVendor().GetVendorName(ap.BSSID));
                 Assert.True(Path.IsPathRooted(OUIManager.pathForOuiFile));
 
                 // The file is read anew: a weaker signal and no connection show at the next scan.
@@ -114,16 +117,21 @@ namespace WiFiScanner.Tests
             string xml = "<scan><result><bssid>00:14:6C:7E:40:80</bssid><ssid>Cafe</ssid><radio>Radio:802.11n</radio><cipher>CCMP</cipher>" +
                 "<auth>WPA2-PSK</auth><channel>2412000</channel><rssi>-55</rssi><ie id=\"45\">" + HtCaps3Streams40.Substring(4) + "</ie>" +
                 "<ie id=\"61\">" + htOperation(1, 5, 0).Substring(4) + "</ie><ie id=\"7\">474220010D14</ie></result>" +
-                "<result><bssid>02:00:00:00:00:09</bssid><ssid>0x0</ssid><radio>Radio:802.11g</radio><channel>2462000</channel><rssi>3</rssi></result></scan>";
+                "<result><bssid>02:00:00:00:00:09</bssid><ssid>0x0</ssid><radio>Radio:802.11g</radio><channel>2462000</channel><rssi>3</rssi></result>" +
+                "<result><ssid>Lab</ssid><radio>Radio:802.11a</radio><channel>5745000</channel><rssi>-75</rssi></result></scan>";
             WirelessAPInfo[] aps = NetshUtils.parseWirelessScanResult(xml, "XP").ToArray();
-            Assert.Equal(2, aps.Length);
+            Assert.Equal(3, aps.Length);
             WirelessAPInfo ap = aps[0];
             Assert.Equal(new object[] { "Cafe", "Netgear", "n", "1", 2.4, "-55", "CCMP", "WPA2-PSK", "40", "1", "3", "450", "GB" },
                 new object[] { ap.SSID, ap.VendorOUI, ap.Radio, ap.Channel, ap.ChannelBand, ap.RSSI, ap.Encryption, ap.Authentication, ap.ChannelWidth, ap.ChannelOffset, ap.NumberOfStreams, ap.MaxDataRate, ap.CountryCode });
             Assert.Equal(HtCaps3Streams40.Substring(4), ap.ieData);
+            Assert.StartsWith("15, 30, ", ap.SupportedDataRates);
             ap = aps[1];
             Assert.Equal(new object[] { "[Hidden]", "Unknown", "g", "11", "0", "20", "0", "", false },
                 new object[] { ap.SSID, ap.VendorOUI, ap.Radio, ap.Channel, ap.RSSI, ap.ChannelWidth, ap.ChannelOffset, ap.MaxDataRate, ap.IsConnected });
+            // A 5 GHz frequency gives its 5 GHz channel; a result without a BSSID has an empty one.
+            ap = aps[2];
+            Assert.Equal(new object[] { "Lab", "a", "149", 5.0, "" }, new object[] { ap.SSID, ap.Radio, ap.Channel, ap.ChannelBand, ap.BSSID });
         }
 
         [Fact]
@@ -135,6 +143,25 @@ namespace WiFiScanner.Tests
             for (int channel = 1; channel <= 165; channel++)
             {
                 wfsm.getColor(colours.getColorCode("AA:BB:CC:00:00:" + channel.ToString("X2"), channel.ToString()));
+            }
+        }
+
+        [Fact]
+        public void PlistRealsReadTheSameUnderACommaDecimalCulture()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "scan-tests-real.plist");
+            System.Globalization.CultureInfo saved = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                File.WriteAllText(file, "<plist><array><dict><key>scale</key><real>1.5</real><key>name</key><string>x</string></dict></array></plist>");
+                parsePList plist = new parsePList(file);
+                Assert.Equal(new object[] { 1.5f, "x" }, new object[] { plist["scale"], plist["name"] });
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = saved;
+                File.Delete(file);
             }
         }
     }
