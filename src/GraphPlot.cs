@@ -224,7 +224,7 @@ namespace WiFiScanner
                     ca.AxisX.CustomLabels.Add(2457 - 1, 2457, "10", 0, LabelMarkStyle.None, GridTickTypes.Gridline);
                     ca.AxisX.CustomLabels.Add(2462 - 1, 2462, "11", 0, LabelMarkStyle.None, GridTickTypes.Gridline);
                     ca.AxisX.CustomLabels.Add(2467 - 1, 2467, "12", 0, LabelMarkStyle.None, GridTickTypes.Gridline);
-                    ca.AxisX.CustomLabels.Add(2473 - 1, 2473, "13", 0, LabelMarkStyle.None, GridTickTypes.Gridline);
+                    ca.AxisX.CustomLabels.Add(2472 - 1, 2472, "13", 0, LabelMarkStyle.None, GridTickTypes.Gridline);
                     ca.AxisX.CustomLabels.Add(2484 - 1, 2484, "14 ", 0, LabelMarkStyle.None, GridTickTypes.Gridline);
                     ca.AxisX.LabelStyle.Angle = 45;
                     ca.AxisX.IsReversed = false;

@@ -601,19 +601,19 @@ namespace WiFiScanner {
             case Keys.F:
                 this.btnFilter.PerformClick();
                 break;
-            // C steps the channel filter: an empty box starts at 1, and on 2.4 GHz it counts 1 to
-            // 14 and wraps back to 1.
+            // C steps the channel filter: an empty box, or one that holds no channel number,
+            // starts at 1, and on 2.4 GHz it counts 1 to 14 and wraps back to 1.
             case Keys.C:
                 openFilterSection();
                 String text = filterChanneltextBox.Text;
-                if (text.Length == 0) {
+                int channel;
+                if (!int.TryParse(text, out channel)) {
                     this.filterChanneltextBox.Text = "1";
                 } else {
                     if (this.radioSelectedChannelBand.Text.Equals("2.4", StringComparison.OrdinalIgnoreCase)) {
                         this.selectedChannelIndex = 0;
-                        // int.Parse throws if the box holds text that is not a number.
-                        if (int.Parse(text) < 14) {
-                            this.filterChanneltextBox.Text = (int.Parse(text) + 1) + "";
+                        if (channel < 14) {
+                            this.filterChanneltextBox.Text = (channel + 1) + "";
                         } else {
                             this.filterChanneltextBox.Text = "1";
                         }
@@ -624,8 +624,8 @@ namespace WiFiScanner {
                                 this.selectedChannelIndex = 0; ;
                             }
                         this.filterChanneltextBox.Text = (this.listOfChannels[this.selectedChannelIndex++]) + "";
-                    } else if (int.Parse(text) < 14) {
-                        this.filterChanneltextBox.Text = (int.Parse(text) + 1) + "";
+                    } else if (channel < 14) {
+                        this.filterChanneltextBox.Text = (channel + 1) + "";
                     } else {
                         if (this.filterChanneltextBox.Text.Equals("165", StringComparison.OrdinalIgnoreCase)) {
                             this.selectedChannelIndex = 0;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Net;
 using System.Windows.Forms;
 
 namespace WiFiScanner
@@ -27,7 +28,8 @@ namespace WiFiScanner
             desiredStartLocationY = y;
             setValues(dictonary);
 
-            this.Load += new EventHandler(Form2_Load);
+            // Load has already fired once the form was shown, so the position is set here.
+            Form2_Load(this, EventArgs.Empty);
         }
 
         private void Form2_Load(object sender, EventArgs e)
@@ -57,8 +59,8 @@ namespace WiFiScanner
             foreach (KeyValuePair<string, string> entry in dictonary)
             {
                 body += "<tr style='height:21px;'>";
-                body = body + "<td align=\"right\"><b><font size=\"2\" face=\"verdana\">" + entry.Key + "</font></b></td>" +
-                   "<td style ='padding-left:0.2cm;'><font size=\"2\" color=\"black\" face=\"verdana\">" + entry.Value + "</font></td>";
+                body = body + "<td align=\"right\"><b><font size=\"2\" face=\"verdana\">" + WebUtility.HtmlEncode(entry.Key) + "</font></b></td>" +
+                   "<td style ='padding-left:0.2cm;'><font size=\"2\" color=\"black\" face=\"verdana\">" + WebUtility.HtmlEncode(entry.Value) + "</font></td>";
 
                 body += "</tr>";
 

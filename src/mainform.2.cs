@@ -390,10 +390,10 @@ namespace WiFiScanner
             String Ip = getLocalIPAddress();
             wfsm.Log("After network change ip " + Ip);
             if (Ip == null || Ip.Length < 7) {
+                // The retry queues the one startStopClick once an address is there.
                 startTestInThread();
+                return;
             }
-                // After the recursive call returns, execution still falls through to here. Each
-                // retry level therefore also queues its own startStopClick.
                 this.BeginInvoke(new MethodInvoker(delegate {
                     this.wfsm.Log("Before start test from thread");
                     this.startStopClick();
@@ -498,14 +498,15 @@ namespace WiFiScanner
                 }
                 catch (Exception e) {
                     wfsm.Log(e.ToString());
+                    speedTestServers = wfsdb.getAllSpeedTestServers();
                 }
             }
         }
 
         /// <summary>
         /// Picks the reachable server with the lowest ping time and shows its name. A list holding
-        /// only the "Custom" server skips the pings. A failed ping leaves the choice as it was, and
-        /// "Custom Server" is the name shown if no server answers.
+        /// only the "Custom" server skips the pings. A failed or unanswered ping leaves the choice as
+        /// it was, and "Custom Server" is the name shown if no server answers.
         /// </summary>
         private void pingToServer() {
             if (speedTestServers != null) {
@@ -527,12 +528,12 @@ namespace WiFiScanner
                     {
                         try
                         {
-                            Ping p = new Ping();
-                            PingReply r = p.Send(server.ipAddress, 1000);
+                            PingReply r;
+                            using (Ping p = new Ping())
+                                r = p.Send(server.ipAddress, 1000);
 
-                            // Any reply counts, including a timeout status. A timeout reports
-                            // RoundtripTime 0, so it can win the comparison.
-                            if (r != null)
+                            // Only an answered ping counts: a timeout reports RoundtripTime 0.
+                            if (r != null && r.Status == IPStatus.Success)
                             {
                                 wfsm.Log("IPAddress " + server.name);
                                 wfsm.Log("Status :  " + r.Status + " \n Time : " + r.RoundtripTime + " \n Address : " + r.Address);

@@ -848,8 +848,8 @@ namespace WiFiScanner
                 down += d;
                 up += u;
 
-                // Zero marks "not yet set", so the first reading seeds each maximum and minimum
-                // before the comparisons take over.
+                // Zero marks "not yet set" for the maximums, and the first reading seeds each
+                // minimum, so a zero reading stays the minimum.
                 if (maxDown == 0)
                 {
                     maxDown = d;
@@ -868,7 +868,7 @@ namespace WiFiScanner
                     maxUp = u;
                 }
 
-                if (minDown == 0)
+                if (r == list[0])
                 {
                     minDown = d;
                 }
@@ -877,7 +877,7 @@ namespace WiFiScanner
                     minDown = d;
                 }
 
-                if (minUp == 0)
+                if (r == list[0])
                 {
                     minUp = u;
                 }

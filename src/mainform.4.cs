@@ -47,12 +47,11 @@ namespace WiFiScanner
         }
         /// <summary>
         /// Runs on every repaint of the test list. It reads the selected test's "tid" and refreshes
-        /// the scanned results each time. If the list has rows but none is selected,
-        /// SelectedRows[0] throws.
+        /// the scanned results each time. If no row is selected, the last selected test stays.
         /// </summary>
         private void dgv_testInfo_Paint(object sender, PaintEventArgs e)
         {
-            if (dgv_testInfo.Rows.Count > 0)
+            if (dgv_testInfo.SelectedRows.Count > 0)
             {
                 selectid = Convert.ToInt32(this.dgv_testInfo.SelectedRows[0].Cells["tid"].Value);
             }
@@ -998,9 +997,9 @@ namespace WiFiScanner
                 // 30, then converted from megabits to bytes. For example, 10 Mbps gives 450
                 // megabits, which is 450 * 1024 * 1024 / 8 = 58,982,400 bytes.
                 double uplaodSpeed = downSpeed * 1.5 * 30.0;
-                // The cast to int is unchecked. A download speed above roughly 36 Mbps gives a
-                // size past int.MaxValue, so the value wraps around.
-                int size = (int)(uplaodSpeed * 1024.0 * 1024.0 / 8.0);
+                // A download speed above roughly 364 Mbps would give a size past the largest
+                // byte array .NET allows (0x7FFFFFC7 bytes), so the size stops there.
+                int size = (int)Math.Min(uplaodSpeed * 1024.0 * 1024.0 / 8.0, 0x7FFFFFC7);
                 httpUploader = new SpeedTest.HttpUploader(url);
 
                 httpUploader.UpdateSpeedometerWithNewSpeedForUpload += new UpdateSpeedometerWithNewSpeedForUpload(UpdateSpeedometerWithNewSpeedForUpload);

@@ -131,6 +131,47 @@ namespace WiFiScanner.Tests
         }
 
         [Fact]
+        public void TestListRepaintsWithNoRowSelected()
+        {
+            member<ToggleButton_Demo.ToggleButton>("scaneListToggleButton").ToggleState = ToggleButton_Demo.ToggleButton.ToggleButtonState.OFF;
+            DataGridView tests = member<DataGridView>("dgv_testInfo");
+            int shown = form.selectedID;
+            tests.ClearSelection();
+            tests.Refresh();
+            pump();
+            Assert.Equal(shown, form.selectedID);
+        }
+
+        [Fact]
+        public void ChannelKeyStartsAtOneWhenTheBoxHoldsNoChannel()
+        {
+            // Digits pass the box's key filter, but this many are no channel number.
+            TextBox channel = member<TextBox>("filterChanneltextBox");
+            channel.Text = "99999999999";
+            call("mainform_KeyDown", form, new KeyEventArgs(Keys.C));
+            Assert.Equal("1", channel.Text);
+        }
+
+        [Fact]
+        public void StoredSpeedTestServersServeWhenTheListCannotBeFetched()
+        {
+            // Stored more than a day ago; the list's address does not answer here.
+            WFSDBUtils db = new WFSDBUtils();
+            db.deleteAllSpeedTestServers();
+            db.insertSpeedTestServers(new System.Collections.ArrayList { new TestServer { name = "Stored", ipAddress = "127.0.0.1", updatedDate = 1 } });
+            try
+            {
+                call("getSpeedTestServer");
+                call("pingToServer");
+                Assert.Equal("Stored", member<Label>("speedTestServerName").Text);
+            }
+            finally
+            {
+                db.deleteAllSpeedTestServers();
+            }
+        }
+
+        [Fact]
         public void ToggleHidesAndShowsTheTestList()
         {
             ToggleButton_Demo.ToggleButton toggle = member<ToggleButton_Demo.ToggleButton>("scaneListToggleButton");
