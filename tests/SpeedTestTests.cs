@@ -36,6 +36,14 @@ namespace WiFiScanner.Tests
             {
                 server.Kill();
             }
+            // A stopped download lets go of its file a moment after it reports; the next test's
+            // download writes the same file.
+            string file = HttpDownloader.pathOfAppDataFolder + "/512MB.zip";
+            for (int i = 0; i < 100 && File.Exists(file); i++)
+            {
+                try { using (File.Open(file, FileMode.Open, FileAccess.ReadWrite, FileShare.None)) break; }
+                catch (IOException) { Thread.Sleep(50); }
+            }
         }
 
         private void startServer()
@@ -111,13 +119,17 @@ namespace WiFiScanner.Tests
             listener.Start();
             ThreadPool.QueueUserWorkItem(delegate
             {
-                using (TcpClient client = listener.AcceptTcpClient())
+                try
                 {
-                    NetworkStream stream = client.GetStream();
-                    stream.Read(new byte[4096], 0, 4096);
-                    byte[] reply = System.Text.Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: 1000\r\nConnection: close\r\n\r\n" + new string('0', 1000));
-                    stream.Write(reply, 0, reply.Length);
+                    using (TcpClient client = listener.AcceptTcpClient())
+                    {
+                        NetworkStream stream = client.GetStream();
+                        stream.Read(new byte[4096], 0, 4096);
+                        byte[] reply = System.Text.Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: 1000\r\nConnection: close\r\n\r\n" + new string('0', 1000));
+                        stream.Write(reply, 0, reply.Length);
+                    }
                 }
+                catch (SocketException) { } // stopped by the test when the download never came
             });
             HttpDownloader downloader = new HttpDownloader("http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/speedtest/512MB.zip");
             string failure = null;

@@ -30,6 +30,9 @@ namespace WiFiScanner.Tests
 
         public void Dispose()
         {
+            // The fills that the window started on their own threads end before it closes.
+            for (int i = 0; i < 20; i++)
+                pump();
             form.Close();
             form.Dispose();
         }
