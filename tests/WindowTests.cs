@@ -30,7 +30,9 @@ namespace WiFiScanner.Tests
 
         public void Dispose()
         {
-            // The fills that the window started on their own threads end before it closes.
+            // Scanning stops, so no new fill starts, and the fills that the window started on
+            // their own threads end before it closes.
+            call("stopScanning", form, EventArgs.Empty);
             for (int i = 0; i < 20; i++)
                 pump();
             form.Close();
