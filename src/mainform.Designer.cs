@@ -880,7 +880,7 @@ namespace WiFiScanner
                 series.ChartArea = "ChartArea1";
                 this.chartSpeedTest.Series.Add(series);
             }
-            this.chartSpeedTest.MouseMove += new System.Windows.Forms.MouseEventHandler(this.mosueMoveOnSpeedChart);
+            this.chartSpeedTest.MouseMove += new System.Windows.Forms.MouseEventHandler(this.mouseMoveOnSpeedChart);
             // 
             // graph charts
             // 
@@ -900,7 +900,7 @@ namespace WiFiScanner
             this.chart24ghz.MouseClick += new System.Windows.Forms.MouseEventHandler(this.chart1_MouseClick);
             this.chart24ghz.MouseHover += new System.EventHandler(this.chart1_MouseHover);
             SetupChart(this.chart5ghz, "chart5ghz");
-            this.chart5ghz.MouseMove += new System.Windows.Forms.MouseEventHandler(this.mosueMoveOn5GHzChart);
+            this.chart5ghz.MouseMove += new System.Windows.Forms.MouseEventHandler(this.mouseMoveOn5GHzChart);
             SetupChart(this.chartSignalRank, "chartSignalRank");
             this.chartSignalRank.MouseDown += new System.Windows.Forms.MouseEventHandler(this.chartSignalRank_MouseDown);
             // 

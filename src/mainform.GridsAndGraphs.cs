@@ -348,7 +348,7 @@ namespace WiFiScanner
                     dict.Add("Width", selectedChannelWidth);
                     // The tooltip is offset from the chart-relative mouse position so it appears
                     // beside the cursor instead of under it.
-                    mouseHoverForm = new MosueHoverForm(e.X+70, e.Y+270, dict);
+                    mouseHoverForm = new MouseHoverForm(e.X+70, e.Y+270, dict);
                     mouseHoverForm.Show();
                     return;
                 }
@@ -402,7 +402,7 @@ namespace WiFiScanner
                         {
                             Dictionary<string, string> dict = new Dictionary<string, string>();
                             dict.Add("RSSI", Convert.ToString(selectedGraphPoint.y) + " dBm");
-                            mouseHoverForm = new MosueHoverForm(e.X+70, e.Y+310, dict);
+                            mouseHoverForm = new MouseHoverForm(e.X+70, e.Y+310, dict);
                             mouseHoverForm.Show();
                             return;
                         }
@@ -414,7 +414,7 @@ namespace WiFiScanner
             }
         }
 
-        void mosueMoveOn5GHzChart(object sender, System.Windows.Forms.MouseEventArgs e)
+        void mouseMoveOn5GHzChart(object sender, System.Windows.Forms.MouseEventArgs e)
         {
             if (String.IsNullOrEmpty(fgv.GPlot.ht.selectedBssid))
                 return;
@@ -461,7 +461,7 @@ namespace WiFiScanner
                     Point cursorPosition = Cursor.Position;
                     // Screen cursor coordinates are used here, so the tooltip is placed relative
                     // to the screen and not to the chart.
-                    mouseHoverForm = new MosueHoverForm(cursorPosition.X - 180, cursorPosition.Y - 70, dict);
+                    mouseHoverForm = new MouseHoverForm(cursorPosition.X - 180, cursorPosition.Y - 70, dict);
                     mouseHoverForm.Show();
                     return;
                 }
@@ -472,7 +472,7 @@ namespace WiFiScanner
             }
         }
 
-        private void mosueMoveOnSpeedChart(object sender, System.Windows.Forms.MouseEventArgs e)
+        private void mouseMoveOnSpeedChart(object sender, System.Windows.Forms.MouseEventArgs e)
         {
             Point Position = e.Location;
             if (prevPosition.HasValue && Position == prevPosition.Value)
@@ -519,7 +519,7 @@ namespace WiFiScanner
                                 dict.Add("Server", d.Server);
                                 dict.Add("Time", d.Time);
                                 Point cursorPosition = Cursor.Position;
-                                mouseHoverForm = new MosueHoverForm(cursorPosition.X - 20, cursorPosition.Y - 200, dict);
+                                mouseHoverForm = new MouseHoverForm(cursorPosition.X - 20, cursorPosition.Y - 200, dict);
                                 mouseHoverForm.Show();
                             }
                             catch

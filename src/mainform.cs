@@ -275,7 +275,7 @@ namespace WiFiScanner
         private bool isFirstTime = true;
 
         private ToolTip tp;
-        private MosueHoverForm mouseHoverForm;
+        private MouseHoverForm mouseHoverForm;
         private DialogResult dialogResult;
         private string selectedChannel;
         private string selectedRSSI;

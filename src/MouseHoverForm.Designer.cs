@@ -1,6 +1,6 @@
 namespace WiFiScanner
 {
-    partial class MosueHoverForm
+    partial class MouseHoverForm
     {
         private System.ComponentModel.IContainer components = null;
 
@@ -42,7 +42,7 @@ namespace WiFiScanner
             this.webBrowser1.Size = new System.Drawing.Size(229, 100);
             this.webBrowser1.TabIndex = 0;
             // 
-            // MosueHoverForm
+            // MouseHoverForm
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
@@ -51,7 +51,7 @@ namespace WiFiScanner
             this.Controls.Add(this.panel1);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
             this.MinimumSize = new System.Drawing.Size(10, 10);
-            this.Name = "MosueHoverForm";
+            this.Name = "MouseHoverForm";
             this.ShowInTaskbar = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.panel1.ResumeLayout(false);

@@ -5,13 +5,13 @@ using System.Windows.Forms;
 
 namespace WiFiScanner
 {
-    public partial class MosueHoverForm : Form
+    public partial class MouseHoverForm : Form
     {
         private int desiredStartLocationX;
         private int desiredStartLocationY;
         WFSManager wfsm = new WFSManager();
 
-        public MosueHoverForm(int x, int y, Dictionary<string, string> dictonary)
+        public MouseHoverForm(int x, int y, Dictionary<string, string> dictonary)
         {
             SetStyle(ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint | ControlStyles.DoubleBuffer, true);
             InitializeComponent();
@@ -19,7 +19,7 @@ namespace WiFiScanner
             desiredStartLocationY = y;
             setValues(dictonary);
 
-            this.Load += new EventHandler(Form2_Load);
+            this.Load += new EventHandler(MouseHoverForm_Load);
         }
 
         public void init(int x, int y, Dictionary<string, string> dictonary)
@@ -29,10 +29,10 @@ namespace WiFiScanner
             setValues(dictonary);
 
             // Load has already fired once the form was shown, so the position is set here.
-            Form2_Load(this, EventArgs.Empty);
+            MouseHoverForm_Load(this, EventArgs.Empty);
         }
 
-        private void Form2_Load(object sender, EventArgs e)
+        private void MouseHoverForm_Load(object sender, EventArgs e)
         {
             this.SetDesktopLocation(desiredStartLocationX, desiredStartLocationY);
         }
@@ -41,11 +41,11 @@ namespace WiFiScanner
         {
 
             int size = dictonary.Count;
-            int wxh = 22;
+            int rowHeight = 22;
 
-            this.Height = size * wxh;
-            panel1.Height = size * wxh;
-            webBrowser1.Height = size * wxh;
+            this.Height = size * rowHeight;
+            panel1.Height = size * rowHeight;
+            webBrowser1.Height = size * rowHeight;
 
             setTexts(dictonary);
         }
