@@ -386,8 +386,8 @@ namespace WiFiScanner
 
 
         /// <summary>
-        /// With repeat enabled, the button shows the RESUM/PUSH texts instead of START/STOP.
-        /// startStopClick accepts either START or RESUM as meaning "not running".
+        /// With repeat enabled, the button shows the RESUME/PAUSE texts instead of START/STOP.
+        /// startStopClick accepts either START or RESUME as meaning "not running".
         /// </summary>
         public void settingForRepeateTest()
         {
@@ -397,8 +397,8 @@ namespace WiFiScanner
             if ("true".Equals(enabled, StringComparison.CurrentCultureIgnoreCase))
             {
                 labelTestRepeatEnabled.Visible = true;
-                SELECTED_START_TEXT = RESUM;
-                SELECTED_STOP_TEXT = PUSH;
+                SELECTED_START_TEXT = RESUME;
+                SELECTED_STOP_TEXT = PAUSE;
                 this.isRepeat = true;
             }
             else
@@ -772,9 +772,9 @@ namespace WiFiScanner
         {
             resetSpeedTesetLabels();
             string currentText = this.btnStartSpeedTest.Text;
-            // Both START and RESUM mean idle. Any other caption is treated as a running test and
+            // Both START and RESUME mean idle. Any other caption is treated as a running test and
             // stops it.
-            if (START.Equals(currentText) || RESUM.Equals(currentText))
+            if (START.Equals(currentText) || RESUME.Equals(currentText))
             {
                 this.btnStartSpeedTest.Text = SELECTED_STOP_TEXT;
                 Log("Speed test is not in progress so starting new test....  ");

@@ -36,14 +36,14 @@ namespace WiFiScanner
             return ch;
         }
 
-        private string GetChannelWidth(string SbSSId)
+        private string GetChannelWidth(string bssid)
         {
             // An empty string is returned when no row has the given BSSID.
             string channel_width = "";
             dgv_scannedResults.EndEdit();
             foreach (DataGridViewRow dgv_dr in dgv_scannedResults.Rows)
             {
-                if (dgv_dr.Cells["bssid"].Value.ToString().Equals(SbSSId))
+                if (dgv_dr.Cells["bssid"].Value.ToString().Equals(bssid))
                 {
                     channel_width = dgv_dr.Cells["channel_width"].Value.ToString();
                     break;

@@ -40,8 +40,8 @@ namespace WiFiScanner
         public string osType = "Win7";
         public string filterQuery = "";
         private bool showHidden = true;
-        private string SELECTED_START_TEXT = "Start";
-        private string SELECTED_STOP_TEXT = "Stop";
+        private string SELECTED_START_TEXT = START;
+        private string SELECTED_STOP_TEXT = STOP;
 
         ArrayList listOfChannels = new ArrayList();
 
@@ -214,18 +214,18 @@ namespace WiFiScanner
                 }
             }
 
-            ArrayList arChanges = new ArrayList();
+            ArrayList arDownloaded = new ArrayList();
             String dnversion = "";
             String changes = "";
             try
             {
                 // Milliseconds since year 0, sent as a query string so every request has a
                 // different URL and no cached copy of the file is served.
-                long tt = DateTime.Now.Ticks / 10000;
-                String ss = "?id=" + tt;
+                long millis = DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond;
+                String noCacheQuery = "?id=" + millis;
                 WebRequest req =
                     WebRequest.Create(
-                        "https://updates.example/windows/wifi-scanner/version.txt" + ss);
+                        "https://updates.example/windows/wifi-scanner/version.txt" + noCacheQuery);
                 using (WebResponse response = req.GetResponse())
                 using (Stream stream = response.GetResponseStream())
                 using (StreamReader reader = new StreamReader(stream))
@@ -244,7 +244,7 @@ namespace WiFiScanner
                                 String[] dnver = values[1].Split('.');
                                 foreach (String part in dnver)
                                 {
-                                    arChanges.Add(part);
+                                    arDownloaded.Add(part);
                                 }
                             }
                             else if (values[0].Equals("changes"))
@@ -260,9 +260,8 @@ namespace WiFiScanner
                 wfsm.Log("Exception in update.." + e.ToString());
             }
 
-            // Runs even when the download failed. arChanges is then empty and the result is false.
-            bool isUpdateCanbeDone = isUpdateAvaliable(arCurrent, arChanges);
-            if (isUpdateCanbeDone)
+            // Runs even when the download failed. arDownloaded is then empty and the result is false.
+            if (isUpdateAvaliable(arCurrent, arDownloaded))
             {
                 update(curVersion, dnversion, changes);
             }
@@ -284,23 +283,23 @@ namespace WiFiScanner
 
         }
 
-        bool isUpdateAvaliable(ArrayList ar, ArrayList arChanges)
+        bool isUpdateAvaliable(ArrayList arCurrent, ArrayList arDownloaded)
         {
             bool isAvaliable = false;
 
-            if (ar.Count == arChanges.Count)
+            if (arCurrent.Count == arDownloaded.Count)
             {
-                for (int i = 0; i < ar.Count; i++)
+                for (int i = 0; i < arCurrent.Count; i++)
                 {
-                    String oo = (String)ar[i];
-                    String cc = (String)arChanges[i];
-                    int ooI = Convert.ToInt32(oo);
-                    int ccI = Convert.ToInt32(cc);
-                    if (ccI > ooI)
+                    String currentPart = (String)arCurrent[i];
+                    String downloadedPart = (String)arDownloaded[i];
+                    int currentNumber = Convert.ToInt32(currentPart);
+                    int downloadedNumber = Convert.ToInt32(downloadedPart);
+                    if (downloadedNumber > currentNumber)
                     {
                         return true;
                     }
-                    if (ccI < ooI)
+                    if (downloadedNumber < currentNumber)
                     {
                         return false;
                     }
@@ -458,14 +457,12 @@ namespace WiFiScanner
                     WebRequest req =
                     WebRequest.Create(
                         "http://speedtest.example/speedtest/servers.txt");
-                    string text = "";
                     using (WebResponse response = req.GetResponse())
                     using (Stream stream = response.GetResponseStream())
                     using (StreamReader reader = new StreamReader(stream))
                     {
                         string line;
                         speedTestServers = new ArrayList();
-                        int ss = 1;
                         while ((line = reader.ReadLine()) != null)
                         {
                             var values = line.Split(',');
@@ -479,8 +476,6 @@ namespace WiFiScanner
                                 testServer.updatedDate = curTime;
                                 speedTestServers.Add(testServer);
                             }
-                            text += "\n" + line;
-                            ss++;
                         }
 
                         // The stored list is replaced only when the download gave at least one
@@ -578,9 +573,9 @@ namespace WiFiScanner
             privateFonts = new PrivateFontCollection();
             privateFonts.AddMemoryFont(fontPtr, dataLength);
 
-            ff = privateFonts.Families[0];
+            oswaldFamily = privateFonts.Families[0];
 
-            font = new Font(ff, 14f, FontStyle.Bold);
+            font = new Font(oswaldFamily, 14f, FontStyle.Bold);
 
             labelConnectedBssid.Font = font;
             labelSelectedBSSID.Font = font;
@@ -606,23 +601,23 @@ namespace WiFiScanner
             robotoFonts = new PrivateFontCollection();
             robotoFonts.AddMemoryFont(fontPtr, dataLength);
 
-            fff = robotoFonts.Families[0];
-            fontRoboto = new Font(fff, 13f, FontStyle.Bold);
+            robotoFamily = robotoFonts.Families[0];
+            fontRoboto = new Font(robotoFamily, 13f, FontStyle.Bold);
             labelDownloadSpeed.Font = fontRoboto;
-            fontRoboto = new Font(fff, 8f, FontStyle.Bold);
+            fontRoboto = new Font(robotoFamily, 8f, FontStyle.Bold);
             labelMbps.Font = fontRoboto;
 
-            fontRoboto = new Font(fff, 12f);
+            fontRoboto = new Font(robotoFamily, 12f);
             speedTestServerName.Font = fontRoboto;
 
-            fontRoboto = new Font(fff, 13.5f);
+            fontRoboto = new Font(robotoFamily, 13.5f);
             labelSpeedTestConnectedNetwork.Font = fontRoboto;
-            fontRoboto = new Font(fff, 11f);
+            fontRoboto = new Font(robotoFamily, 11f);
             lab1.Font = fontRoboto;
             lab2.Font = fontRoboto;
             lab3.Font = fontRoboto;
 
-            fontRoboto = new Font(fff, 13.5f, FontStyle.Bold);
+            fontRoboto = new Font(robotoFamily, 13.5f, FontStyle.Bold);
             labelSpeedTestDelay.Font = fontRoboto;
             labelSpeedTestDownload.Font = fontRoboto;
             labelSpeedTestUpload.Font = fontRoboto;
@@ -974,14 +969,13 @@ namespace WiFiScanner
 
             try
             {
-                var Dseries = new System.Windows.Forms.DataVisualization.Charting.Series();
 
                 if (dgv_scannedResults.Rows.Count > 0)
                 {
                     try {
                         smp.ssid = dgv_scannedResults.Rows[e.RowIndex].Cells["ssid"].Value.ToString();
                         smp.bssids = dgv_scannedResults.Rows[e.RowIndex].Cells["bssid"].Value.ToString();
-                        smp.id = (int)selectedID;
+                        smp.id = selectedID;
                         if (smp.Enabled) {
                             smp.filldgv();
                         }
@@ -992,8 +986,7 @@ namespace WiFiScanner
                         return;
 
                     String sbChannelBand = dgv_scannedResults.Rows[e.RowIndex].Cells["channelBand"].Value.ToString();
-                    String sbSSId = dgv_scannedResults.Rows[e.RowIndex].Cells["bssid"].Value.ToString();
-                    EventArgs evtArg = new EventArgs();
+                    String bssid = dgv_scannedResults.Rows[e.RowIndex].Cells["bssid"].Value.ToString();
                     if (sbChannelBand.Contains("5"))
                     {
                         if (whichGraph.Equals("2.4"))
@@ -1024,9 +1017,9 @@ namespace WiFiScanner
 
                     // Clicking the same BSSID a second time clears the selection, so the click
                     // acts as a toggle.
-                    if (!fgv.selectedBssid.Equals(sbSSId) && !lastbssid.Equals(sbSSId))
+                    if (!fgv.selectedBssid.Equals(bssid) && !lastbssid.Equals(bssid))
                     {
-                        lastbssid = sbSSId;
+                        lastbssid = bssid;
                     }
                     else
                     {
@@ -1035,7 +1028,7 @@ namespace WiFiScanner
                     }
                     // Throws if the chart has no series with this name. The outer catch then only
                     // logs the error.
-                    System.Windows.Forms.DataVisualization.Charting.Series series = commonChart.Series[sbSSId];
+                    System.Windows.Forms.DataVisualization.Charting.Series series = commonChart.Series[bssid];
                     if (!whichGraph.Equals("signal"))
                     {
                         if (string.IsNullOrEmpty(lastbssid))
@@ -1058,7 +1051,7 @@ namespace WiFiScanner
                             {
                                 if (!x.Name.Equals(fgv.ConnectedBssid))
                                 {
-                                    if (x.Name.Equals(sbSSId))
+                                    if (x.Name.Equals(bssid))
                                     {
                                         x.Color = Color.FromArgb(0, 113, 187); //Blue color;
                                     }
@@ -1115,21 +1108,21 @@ namespace WiFiScanner
         /// hidden networks, the BSSID from index 9 on is added so that entries can be told apart;
         /// this needs a BSSID of at least 9 characters.
         /// </summary>
-        private string GetSSIDandRSSI(string SbSSId)
+        private string GetSSIDandRSSI(string bssid)
         {
             string SSID = "";
 
             dgv_scannedResults.EndEdit();
             foreach (DataGridViewRow dgvr in dgv_scannedResults.Rows)
             {
-                if (dgvr.Cells["bssid"].Value.ToString().Equals(SbSSId))
+                if (dgvr.Cells["bssid"].Value.ToString().Equals(bssid))
                 {
                     SSID = dgvr.Cells["ssid"].Value.ToString() + "  " +
                            dgvr.Cells["signal"].Value.ToString();
                     if (dgvr.Cells["ssid"].Value.ToString().Contains("Hidden"))
                     {
                         SSID = dgvr.Cells["ssid"].Value.ToString() + "-" +
-                            SbSSId.Substring(9) + " "
+                            bssid.Substring(9) + " "
                         + dgvr.Cells["signal"].Value.ToString();
                     }
                     break;
@@ -1139,14 +1132,14 @@ namespace WiFiScanner
             return SSID;
         }
 
-        private string GetSSID(string SbSSId)
+        private string GetSSID(string bssid)
         {
             string SSID = "";
 
             dgv_scannedResults.EndEdit();
             foreach (DataGridViewRow dgvr in dgv_scannedResults.Rows)
             {
-                if (dgvr.Cells["bssid"].Value.ToString().Equals(SbSSId))
+                if (dgvr.Cells["bssid"].Value.ToString().Equals(bssid))
                 {
                     SSID = dgvr.Cells["ssid"].Value.ToString();
                     if (dgvr.Cells["ssid"].Value.ToString().Contains("Hidden"))
@@ -1164,14 +1157,14 @@ namespace WiFiScanner
         /// Returns the signal of the given BSSID followed by " dBm", or "" if the BSSID is not in
         /// the grid.
         /// </summary>
-        private string GetRssi(string SbSSId)
+        private string GetRssi(string bssid)
         {
             string rssi = "";
 
             dgv_scannedResults.EndEdit();
             foreach (DataGridViewRow dgvr in dgv_scannedResults.Rows)
             {
-                if (dgvr.Cells["bssid"].Value.ToString().Equals(SbSSId))
+                if (dgvr.Cells["bssid"].Value.ToString().Equals(bssid))
                 {
                     rssi = dgvr.Cells["signal"].Value.ToString() + " dBm";
                     break;

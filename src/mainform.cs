@@ -216,8 +216,8 @@ namespace WiFiScanner
         /// </summary>
         private const string START = "Start";
         private const string STOP = "Stop";
-        private const string PUSH = "Pause";
-        private const string RESUM = "Resume";
+        private const string PAUSE = "Pause";
+        private const string RESUME = "Resume";
 
         bool ShowHideImage;
         private bool sendFilterQuery;
@@ -236,8 +236,9 @@ namespace WiFiScanner
         /// The font family and font built from font data. They are kept as fields so they stay
         /// alive for as long as controls use them.
         /// </summary>
-        private System.Drawing.FontFamily ff;
-        // The collections that own ff and fff, kept for as long as their families are in use.
+        private System.Drawing.FontFamily oswaldFamily;
+        // The collections that own oswaldFamily and robotoFamily, kept for as long as their
+        // families are in use.
         private System.Drawing.Text.PrivateFontCollection privateFonts;
         private System.Drawing.Text.PrivateFontCollection robotoFonts;
 
@@ -263,10 +264,10 @@ namespace WiFiScanner
         private ArrayList speedTestServers;
 
         /// <summary>
-        /// A second font family and font pair, held in fields for the same lifetime reason as ff
-        /// and font.
+        /// A second font family and font pair, held in fields for the same lifetime reason as
+        /// oswaldFamily and font.
         /// </summary>
-        private FontFamily fff;
+        private FontFamily robotoFamily;
         private Font fontRoboto;
         /// <summary>
         /// This is the only field here that starts as true. Every other bool begins as false, every
