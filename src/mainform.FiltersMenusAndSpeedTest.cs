@@ -677,12 +677,12 @@ namespace WiFiScanner
                 WlanClient wlanClient = new WlanClient();
                 foreach (WlanClient.WlanInterface wlanIface in wlanClient.Interfaces)
                 {
-                    Wlan.Dot11Ssid ssid11 = wlanIface.CurrentConnection.wlanAssociationAttributes.dot11Ssid;
+                    Wlan.Dot11Ssid dot11Ssid = wlanIface.CurrentConnection.wlanAssociationAttributes.dot11Ssid;
 
-                    Wlan.WlanAssociationAttributes wAtrrib = wlanIface.CurrentConnection.wlanAssociationAttributes;
-                    PhysicalAddress phy = wAtrrib.Dot11Bssid;
+                    Wlan.WlanAssociationAttributes associationAttributes = wlanIface.CurrentConnection.wlanAssociationAttributes;
+                    PhysicalAddress phy = associationAttributes.Dot11Bssid;
 
-                    this.labelSpeedTestConnectedNetwork.Text = new string(System.Text.Encoding.ASCII.GetChars(ssid11.SSID, 0, (int)ssid11.SSIDLength));
+                    this.labelSpeedTestConnectedNetwork.Text = new string(System.Text.Encoding.ASCII.GetChars(dot11Ssid.SSID, 0, (int)dot11Ssid.SSIDLength));
                     ssid = this.labelSpeedTestConnectedNetwork.Text;
 
                     try
@@ -833,7 +833,7 @@ namespace WiFiScanner
             string maxFileUrl = null;
             // A custom server entry holds the full file URL. Named servers are reached over HTTP
             // at a fixed file path on the selected IP.
-            if ("Custom".Equals(speedTestServerName.Text.ToString()))
+            if ("Custom".Equals(speedTestServerName.Text))
             {
                 maxFileUrl = wfsdb.getCustomeServer();
             }
@@ -933,7 +933,7 @@ namespace WiFiScanner
         {
             MethodInvoker invoker = delegate
             {
-                this.labelSpeedTestDownload.Text = this.labelDownloadSpeed.Text.ToString() + " Mbps";
+                this.labelSpeedTestDownload.Text = this.labelDownloadSpeed.Text + " Mbps";
                 this.imageUploadDownlod.Visible = false;
                 this.imageSpeedTestStatus.Image = WiFiScanner.Properties.Resources.status;
                 saveDownloadData();
@@ -996,10 +996,10 @@ namespace WiFiScanner
                 // Upload size is derived from the measured download speed: Mbps times 1.5 times
                 // 30, then converted from megabits to bytes. For example, 10 Mbps gives 450
                 // megabits, which is 450 * 1024 * 1024 / 8 = 58,982,400 bytes.
-                double uplaodSpeed = downSpeed * 1.5 * 30.0;
+                double uploadMegabits = downSpeed * 1.5 * 30.0;
                 // A download speed above roughly 364 Mbps would give a size past the largest
                 // byte array .NET allows (0x7FFFFFC7 bytes), so the size stops there.
-                int size = (int)Math.Min(uplaodSpeed * 1024.0 * 1024.0 / 8.0, 0x7FFFFFC7);
+                int size = (int)Math.Min(uploadMegabits * 1024.0 * 1024.0 / 8.0, 0x7FFFFFC7);
                 httpUploader = new SpeedTest.HttpUploader(url);
 
                 httpUploader.UpdateSpeedometerWithNewSpeedForUpload += new UpdateSpeedometerWithNewSpeedForUpload(UpdateSpeedometerWithNewSpeedForUpload);
@@ -1044,7 +1044,7 @@ namespace WiFiScanner
             {
                 // The upload result is read from labelDownloadSpeed, which the upload speedometer
                 // callback also writes to.
-                this.labelSpeedTestUpload.Text = this.labelDownloadSpeed.Text.ToString() + " Mbps";
+                this.labelSpeedTestUpload.Text = this.labelDownloadSpeed.Text + " Mbps";
                 this.imageUploadDownlod.Visible = false;
                 this.imageSpeedTestStatus.Image = WiFiScanner.Properties.Resources.status;
                 saveUploadData();

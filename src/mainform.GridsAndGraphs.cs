@@ -317,7 +317,6 @@ namespace WiFiScanner
                 // network's plotted points in the same units.
                 int x = (int)this.chart24ghz.ChartAreas[0].AxisX.PixelPositionToValue(e.X);
                 int y = (int)this.chart24ghz.ChartAreas[0].AxisY.PixelPositionToValue(e.Y);
-                Point ChartLocationInPoint = new Point(x, y);
                 int h = 5;
                 int w = 5;
                 // Both the cursor and each selected point become 5 x 5 boxes in axis units, so a
@@ -326,7 +325,6 @@ namespace WiFiScanner
 
                 x = (int)fgv.GPlot.selectedX1;
                 y = (int)fgv.GPlot.SelectedY;
-                Point selectedPointLocated1 = new Point(x, y);
                 h = 5;
                 w = 5;
                 Rectangle selectedPoint1 = new Rectangle(x, y, w, h);
@@ -335,7 +333,6 @@ namespace WiFiScanner
                 y = (int)fgv.GPlot.SelectedY;
                 w = 5;
                 h = 5;
-                Point selectedPointLocated2 = new Point(x, y);
                 Rectangle selectedPoint2 = new Rectangle(x, y, w, h);
 
                 // The selected network is drawn with two edge points on the channel graph;
@@ -394,7 +391,6 @@ namespace WiFiScanner
                     {
                         x = (int)selectedGraphPoint.x;
                         y = (int)selectedGraphPoint.y;
-                        Point selectedPoint = new Point(x, y);
                         h = 3;
                         w = 3;
                         Rectangle selectedRectangle = new Rectangle(x, y, w, h);
@@ -433,14 +429,12 @@ namespace WiFiScanner
                 catch { }
                 int x = (int)chart5ghz.ChartAreas[0].AxisX.PixelPositionToValue(e.X);
                 int y = (int)chart5ghz.ChartAreas[0].AxisY.PixelPositionToValue(e.Y);
-                Point mouseLocationInPoint = new Point(x, y);
                 int h = 5;
                 int w = 5;
                 Rectangle mouseRectangle = new Rectangle(x, y, w, h);
 
                 x = (int)fgv.GPlot.selectedX15GHz;
                 y = (int)fgv.GPlot.SelectedY5GHz;
-                Point selectedPointLocation = new Point(x, y);
                 h = 5;
                 w = 5;
                 Rectangle selectedPoint1 = new Rectangle(x, y, w, h);
@@ -449,7 +443,6 @@ namespace WiFiScanner
                 y = (int)fgv.GPlot.SelectedY5GHz;
                 w = 5;
                 h = 5;
-                Point selectedPointLocation2 = new Point(x, y);
                 Rectangle selectedPoint2 = new Rectangle(x, y, w, h);
 
                 if (mouseRectangle.IntersectsWith(selectedPoint1) || mouseRectangle.IntersectsWith(selectedPoint2))
@@ -592,14 +585,14 @@ namespace WiFiScanner
                 {
                     // The first character of each menu item name is dropped, so an item named
                     // "_ssid" is saved as "column_ssid".
-                    String temp = item.Name.Remove(0, 1);
+                    String columnName = item.Name.Remove(0, 1);
                     if (item.Checked)
                     {
-                        wfsdb.saveColumnState("column_" + temp, true);
+                        wfsdb.saveColumnState("column_" + columnName, true);
                     }
                     else
                     {
-                        wfsdb.saveColumnState("column_" + temp, false);
+                        wfsdb.saveColumnState("column_" + columnName, false);
                     }
                 }
 
@@ -607,14 +600,14 @@ namespace WiFiScanner
                 // main menu.
                 foreach (ToolStripMenuItem item in _speedResult.DropDownItems)
                 {
-                    String temp = item.Name.Remove(0, 1);
+                    String columnName = item.Name.Remove(0, 1);
                     if (item.Checked)
                     {
-                        wfsdb.saveColumnState("column_" + temp, true);
+                        wfsdb.saveColumnState("column_" + columnName, true);
                     }
                     else
                     {
-                        wfsdb.saveColumnState("column_" + temp, false);
+                        wfsdb.saveColumnState("column_" + columnName, false);
                     }
                 }
             }
@@ -623,7 +616,6 @@ namespace WiFiScanner
 
         void RunForGraphPlot()
         {
-            object SelectedLock = new Object();
             string bssid = fgv.selectedBssid;
             // When both a selected and a previous BSSID exist the grid selection is kept;
             // otherwise every row is deselected.

@@ -244,7 +244,7 @@ namespace WiFiScanner {
             this.isTestRunning = false;
             this.btnStartSpeedTest.Text = SELECTED_START_TEXT;
             this.imageUploadDownlod.Visible = false;
-            this.imageSpeedTestStatus.Image = (Image)Properties.Resources.status;
+            this.imageSpeedTestStatus.Image = Properties.Resources.status;
             if (httpDownloader != null) {
                 this.httpDownloader.stopHttpDownloader();
             }
@@ -309,13 +309,11 @@ namespace WiFiScanner {
         /// </summary>
         private string getSelectedIP() {
             string ip = "";
-            string chosenName = speedTestServerName.Text.ToString();
+            string chosenName = speedTestServerName.Text;
             if (this.speedTestServers != null) {
-                string name;
-                foreach (TestServer temp in this.speedTestServers) {
-                    name = temp.name;
-                    if (chosenName.Equals(name)) {
-                        return temp.ipAddress;
+                foreach (TestServer server in this.speedTestServers) {
+                    if (chosenName.Equals(server.name)) {
+                        return server.ipAddress;
                     }
                 }
             }
@@ -329,8 +327,7 @@ namespace WiFiScanner {
 
             try {
                 double speed = WFSUtils.caculateSpeedInMB(sec, size);
-                string speed1 = speed.ToString("0.00");
-                return speed1;
+                return speed.ToString("0.00");
             } catch (Exception e) {
                 return "0.00";
             }
@@ -398,18 +395,18 @@ namespace WiFiScanner {
         /// Only direct child controls of the form are checked, not text boxes nested inside panels.
         /// </summary>
         private bool findFocused() {
-            int iFrm = 0;
+            int textBoxCount = 0;
             foreach (Control c in this.Controls) {
                 TextBox txt = c as TextBox;
                 if (txt != null) {
-                    iFrm++;
+                    textBoxCount++;
                     if (txt.Focused) {
                         return true;
                     }
 
                 }
             }
-            MessageBox.Show("no of textBox on form is " + iFrm);
+            MessageBox.Show("no of textBox on form is " + textBoxCount);
             return false;
         }
 
@@ -621,7 +618,7 @@ namespace WiFiScanner {
                         // On 5 GHz the index goes back to the start of listOfChannels after 165,
                         // so the next press starts the list again.
                         if (this.filterChanneltextBox.Text.Equals("165", StringComparison.OrdinalIgnoreCase)) {
-                                this.selectedChannelIndex = 0; ;
+                                this.selectedChannelIndex = 0;
                             }
                         this.filterChanneltextBox.Text = (this.listOfChannels[this.selectedChannelIndex++]) + "";
                     } else if (channel < 14) {
