@@ -313,9 +313,9 @@ namespace WiFiScanner
 
                 foreach (DataGridViewRow row in dgv.Rows)
                 {
-                    Regex ip = new Regex(@"\d+");
+                    Regex number = new Regex(@"\d+");
 
-                    Match match = ip.Match(row.Cells["lastseen"].Value.ToString());
+                    Match match = number.Match(row.Cells["lastseen"].Value.ToString());
 
                     if (match.Success)
                     {
@@ -370,13 +370,13 @@ namespace WiFiScanner
                 }
                 totalRecords = 0;
                 string query = "select COUNT(*) from test_scan_info where test_id = '" + selectedID + "' group by bssid";
-                OleDbCommand command1 = new OleDbCommand(query, myConnection);
-                OleDbDataReader reader1 = command1.ExecuteReader();
-                while (reader1.Read())
+                OleDbCommand command = new OleDbCommand(query, myConnection);
+                OleDbDataReader reader = command.ExecuteReader();
+                while (reader.Read())
                 {
                     totalRecords++;
                 }
-                reader1.Close();
+                reader.Close();
                 filteredRecords = i;
                 ShowThisIDs.TrimToSize();
                 listOfBssid.TrimToSize();
@@ -430,7 +430,7 @@ namespace WiFiScanner
             {
 
                 GPlot.DistinctBSSID = distinctBSSID;
-                GPlot.ht = sgvs;
+                GPlot.sgvs = sgvs;
                 GPlot.timeIntervalForTimerssi = timeIntervalForTimeRssiGraph;
                 GPlot.FilterQuery = FilterQuery;
                 GPlot.connectedBssid = ConnectedBssid;

@@ -12,7 +12,7 @@ namespace WiFiScanner
 {
     class GraphPlot
     {
-        public SaveGridViewState ht;
+        public SaveGridViewState sgvs;
 
         public Chart chart1;
         public Chart chart5ghz;
@@ -111,29 +111,29 @@ namespace WiFiScanner
                 chart1.Legends.Clear();
                 chart1.Series.Clear();
 
-                foreach (WirelessAPInfo Obj in DistinctBSSID.Values)
+                foreach (WirelessAPInfo ap in DistinctBSSID.Values)
                 {
-                    Series ser = chart1.Series.Add(Obj.BSSID);
+                    Series ser = chart1.Series.Add(ap.BSSID);
                     // SSID matching ignores case, so "[hidden]" is treated the same as "[Hidden]".
-                    if (showHidden || !Obj.SSID.Equals("[Hidden]", StringComparison.OrdinalIgnoreCase))
+                    if (showHidden || !ap.SSID.Equals("[Hidden]", StringComparison.OrdinalIgnoreCase))
                     {
-                        ser.Name = Obj.BSSID;
+                        ser.Name = ap.BSSID;
                         double[] channelsetup = new double[2];
 
                         // A channel that cannot be converted becomes 0.0 instead of aborting the
                         // whole chart.
                         try
                         {
-                            channelsetup[0] = Convert.ToDouble(Obj.Channel);
+                            channelsetup[0] = Convert.ToDouble(ap.Channel);
                         }
                         catch
                         {
                             channelsetup[0] = 0.0;
                         }
 
-                        if (!String.IsNullOrEmpty(Obj.ChannelOffset))
+                        if (!String.IsNullOrEmpty(ap.ChannelOffset))
                         {
-                            channelsetup[1] = Convert.ToDouble(Obj.ChannelOffset);
+                            channelsetup[1] = Convert.ToDouble(ap.ChannelOffset);
                         }
 
                         double startx = 0.0;
@@ -142,51 +142,49 @@ namespace WiFiScanner
 
                         // The colour comes from the BSSID and channel pair, so the same network
                         // keeps the same colour across the 2.4 GHz, 5 GHz and history charts.
-                        ser.Color = wfsm.getColor(ColorCodesManager.getColorCodeManager().getColorCode(Obj.BSSID, Obj.Channel));
+                        ser.Color = wfsm.getColor(ColorCodesManager.getColorCodeManager().getColorCode(ap.BSSID, ap.Channel));
 
                         ser.YAxisType = AxisType.Primary;
                         ser.XValueType = ChartValueType.Double;
                         ser.IsXValueIndexed = false;
 
-                        startx = wfsm.dataCalculationForTwoPointFourGH(Obj.Channel, Obj.ChannelOffset, Obj.ChannelWidth, 0);
+                        startx = wfsm.dataCalculationForTwoPointFourGH(ap.Channel, ap.ChannelOffset, ap.ChannelWidth, 0);
 
                         ser.Points.AddXY(startx, -100);
 
-                        startx = wfsm.dataCalculationForTwoPointFourGH(Obj.Channel, Obj.ChannelOffset, Obj.ChannelWidth, 1);
+                        startx = wfsm.dataCalculationForTwoPointFourGH(ap.Channel, ap.ChannelOffset, ap.ChannelWidth, 1);
 
-                        ser.Points.AddXY(startx, Convert.ToDouble(Obj.RSSI));
+                        ser.Points.AddXY(startx, Convert.ToDouble(ap.RSSI));
                         // x1, x2 and y only ever hold the values of the access point being drawn
                         // now. makeSelectedBssidHighlight copies them, so it has to run after they
                         // are set for this series.
                         x1 = startx;
-                        y = Convert.ToDouble(Obj.RSSI);
-
-                        startx = startx;
-                        endx = wfsm.dataCalculationForTwoPointFourGH(Obj.Channel, Obj.ChannelOffset, Obj.ChannelWidth, 2);
+                        y = Convert.ToDouble(ap.RSSI);
+                        endx = wfsm.dataCalculationForTwoPointFourGH(ap.Channel, ap.ChannelOffset, ap.ChannelWidth, 2);
 
                         // This midpoint is the third point added, so Points[2] on the next line is
                         // the point that carries the SSID label. Adding a point earlier would move
                         // the label.
-                        ser.Points.AddXY(startx + (endx - startx) / 2, Convert.ToDouble(Obj.RSSI));
+                        ser.Points.AddXY(startx + (endx - startx) / 2, Convert.ToDouble(ap.RSSI));
                         x2 = startx + (endx - startx) / 2;
-                        ser.Points[2].Label = Obj.SSID;
+                        ser.Points[2].Label = ap.SSID;
 
-                        ser.Points.AddXY(endx, Convert.ToDouble(Obj.RSSI));
+                        ser.Points.AddXY(endx, Convert.ToDouble(ap.RSSI));
 
 
-                        endx = wfsm.dataCalculationForTwoPointFourGH(Obj.Channel, Obj.ChannelOffset, Obj.ChannelWidth, 3);
+                        endx = wfsm.dataCalculationForTwoPointFourGH(ap.Channel, ap.ChannelOffset, ap.ChannelWidth, 3);
                         ser.Points.AddXY(endx, -100);
 
                         ser.ChartType = SeriesChartType.Line;
                         ser.BorderWidth = 2;
-                        ser.AxisLabel = Obj.SSID;
+                        ser.AxisLabel = ap.SSID;
                         ser.LabelForeColor = ser.Color;
                         ser.SmartLabelStyle.AllowOutsidePlotArea = LabelOutsidePlotAreaStyle.No;
                         ser.SmartLabelStyle.Enabled = true;
                         ser.SmartLabelStyle.MovingDirection = LabelAlignmentStyles.Bottom;
                         ser.MarkerStyle = MarkerStyle.Circle;
                         ser.MarkerSize = 1;
-                        ser.Enabled = ht.UpdateGridViewTopreviousState(ser.Name);
+                        ser.Enabled = sgvs.UpdateGridViewTopreviousState(ser.Name);
 
                         makeSelectedBssidHighlight(ser);
                     }
@@ -268,61 +266,59 @@ namespace WiFiScanner
                 chart5ghz.Legends.Clear();
                 chart5ghz.Series.Clear();
 
-                foreach (WirelessAPInfo Obj in DistinctBSSID.Values)
+                foreach (WirelessAPInfo ap in DistinctBSSID.Values)
                 {
-                    if (showHidden || !Obj.SSID.Equals("[Hidden]", StringComparison.OrdinalIgnoreCase))
+                    if (showHidden || !ap.SSID.Equals("[Hidden]", StringComparison.OrdinalIgnoreCase))
                     {
                         // Unlike the 2.4 GHz chart, hidden networks get no series at all here when
                         // showHidden is false.
-                        Series ser = chart5ghz.Series.Add(Obj.BSSID);
+                        Series ser = chart5ghz.Series.Add(ap.BSSID);
                         double[] channelsetup = new double[2];
 
                         try
                         {
-                            channelsetup[0] = Convert.ToDouble(Obj.Channel);
+                            channelsetup[0] = Convert.ToDouble(ap.Channel);
                         }
                         catch
                         {
                             channelsetup[0] = 0.0;
                         }
 
-                        if (!String.IsNullOrEmpty(Obj.ChannelOffset))
+                        if (!String.IsNullOrEmpty(ap.ChannelOffset))
                         {
-                            channelsetup[1] = Convert.ToDouble(Obj.ChannelOffset);
+                            channelsetup[1] = Convert.ToDouble(ap.ChannelOffset);
                         }
 
                         double startx = 0.0;
                         double endx = 0.0;
 
 
-                        ser.Color = wfsm.getColor(ColorCodesManager.getColorCodeManager().getColorCode(Obj.BSSID, Obj.Channel));
+                        ser.Color = wfsm.getColor(ColorCodesManager.getColorCodeManager().getColorCode(ap.BSSID, ap.Channel));
 
-                        startx = wfsm.dataCalculationForFiveGH(Obj.Channel, Obj.ChannelOffset, Obj.ChannelWidth, 0);
+                        startx = wfsm.dataCalculationForFiveGH(ap.Channel, ap.ChannelOffset, ap.ChannelWidth, 0);
 
                         ser.Points.AddXY(startx, -100);
 
-                        startx = wfsm.dataCalculationForFiveGH(Obj.Channel, Obj.ChannelOffset, Obj.ChannelWidth, 1);
+                        startx = wfsm.dataCalculationForFiveGH(ap.Channel, ap.ChannelOffset, ap.ChannelWidth, 1);
 
-                        ser.Points.AddXY(startx, Convert.ToDouble(Obj.RSSI));
+                        ser.Points.AddXY(startx, Convert.ToDouble(ap.RSSI));
                         x15GHz = startx;
-                        y5GHz = Convert.ToDouble(Obj.RSSI);
-
-                        startx = startx;
-                        endx = wfsm.dataCalculationForFiveGH(Obj.Channel, Obj.ChannelOffset, Obj.ChannelWidth, 2);
+                        y5GHz = Convert.ToDouble(ap.RSSI);
+                        endx = wfsm.dataCalculationForFiveGH(ap.Channel, ap.ChannelOffset, ap.ChannelWidth, 2);
 
 
-                        ser.Points.AddXY(startx + (endx - startx) / 2, Convert.ToDouble(Obj.RSSI));
+                        ser.Points.AddXY(startx + (endx - startx) / 2, Convert.ToDouble(ap.RSSI));
                         x25GHz = startx + (endx - startx) / 2;
-                        ser.Points[2].Label = Obj.SSID;
+                        ser.Points[2].Label = ap.SSID;
 
-                        ser.Points.AddXY(endx, Convert.ToDouble(Obj.RSSI));
+                        ser.Points.AddXY(endx, Convert.ToDouble(ap.RSSI));
 
 
-                        endx = wfsm.dataCalculationForFiveGH(Obj.Channel, Obj.ChannelOffset, Obj.ChannelWidth, 3);
+                        endx = wfsm.dataCalculationForFiveGH(ap.Channel, ap.ChannelOffset, ap.ChannelWidth, 3);
                         ser.Points.AddXY(endx, -100);
                         ser.ChartType = SeriesChartType.Line;
                         ser.BorderWidth = 2;
-                        ser.AxisLabel = Obj.SSID;
+                        ser.AxisLabel = ap.SSID;
                         ser.LabelForeColor = ser.Color;
                         ser.SmartLabelStyle.AllowOutsidePlotArea = LabelOutsidePlotAreaStyle.Yes;
                         ser.SmartLabelStyle.Enabled = true;
@@ -332,7 +328,7 @@ namespace WiFiScanner
                         ser.SmartLabelStyle.CalloutStyle = LabelCalloutStyle.Box;
                         ser.CustomProperties = "LabelStyle=Top";
 
-                        ser.Enabled = ht.UpdateGridViewTopreviousState(ser.Name);
+                        ser.Enabled = sgvs.UpdateGridViewTopreviousState(ser.Name);
 
                         makeSelectedBssidHighlight5Ghz(ser);
                     }
@@ -362,8 +358,6 @@ namespace WiFiScanner
                     ca.AxisX.Interval = 100;
                     ca.AxisX.Maximum = 5850;
                     ca.AxisX.Minimum = 5150;
-
-                    int count = 0;
                     foreach (int chnl in listOfChannels)
                     {
                         var rnge = getRangefor5ghz(chnl);
@@ -373,7 +367,6 @@ namespace WiFiScanner
                         // row without more labels.
                         ca.AxisX.CustomLabels.Add(rnge - 1, rnge + 1, Convert.ToString(chnl), 0, LabelMarkStyle.None, GridTickTypes.Gridline);
                         ca.AxisX.CustomLabels.Add(rnge - 1, rnge + 1, "", 1, LabelMarkStyle.None, GridTickTypes.Gridline);
-                        count++;
                     }
 
                     ca.AxisX.IsLabelAutoFit = true;
@@ -419,11 +412,7 @@ namespace WiFiScanner
         /// </summary>
         private double getRangefor5ghz(int channel)
         {
-            double rnge = 0.0;
-
-            rnge = 5000 + (5 * channel);
-
-            return rnge;
+            return 5000 + (5 * channel);
         }
 
         /// <summary>
@@ -452,9 +441,9 @@ namespace WiFiScanner
                 ArrayList bssidList = new ArrayList();
                 // The test id is passed as a string parameter. OLE DB binds "?" placeholders by
                 // position, not by the @ names.
-                String strSQlstr = "select bssid from test_scan_info where test_id=? group by bssid";
+                String query = "select bssid from test_scan_info where test_id=? group by bssid";
 
-                System.Data.OleDb.OleDbCommand comm = new System.Data.OleDb.OleDbCommand(strSQlstr, myConnection);
+                System.Data.OleDb.OleDbCommand comm = new System.Data.OleDb.OleDbCommand(query, myConnection);
                 comm.Parameters.AddWithValue("@test_id", Convert.ToString(id));
                 OleDbDataReader dr = comm.ExecuteReader();
                 while (dr.Read())
@@ -498,19 +487,17 @@ namespace WiFiScanner
                     ser.XValueType = ChartValueType.Auto;
                     // Rows come newest first, so x = 0 is the latest scan. Each older scan moves x
                     // out by timeIntervalForTimerssi seconds.
-                    strSQlstr = "select rssi,created_date,bssid,channel,ssid from test_scan_info where test_id = ? and bssid = ? order by created_date desc";
+                    query = "select rssi,created_date,bssid,channel,ssid from test_scan_info where test_id = ? and bssid = ? order by created_date desc";
 
-                    comm = new System.Data.OleDb.OleDbCommand(strSQlstr, myConnection);
+                    comm = new System.Data.OleDb.OleDbCommand(query, myConnection);
                     comm.Parameters.AddWithValue("@test_id", Convert.ToString(id));
                     comm.Parameters.AddWithValue("@bssid", name);
                     dr = comm.ExecuteReader();
-                    int count = 0;
                     while (dr.Read())
                     {
                         if (showHidden || !dr["ssid"].ToString().Equals("[Hidden]", StringComparison.OrdinalIgnoreCase))
                         {
                             DateTime dt = Convert.ToDateTime(dr["created_date"]);
-                            string dat = dt.ToString("HH:mm:ss");
 
                             ser.Points.AddXY(x, Convert.ToDouble(dr["rssi"]));
                             GraphPoint gp = new GraphPoint();
@@ -521,8 +508,6 @@ namespace WiFiScanner
                             // of 12 × interval.
                             x += timeIntervalForTimerssi;
                             ser.Color = wfsm.getColor(ColorCodesManager.getColorCodeManager().getColorCode(dr["bssid"].ToString(), dr["channel"].ToString()));
-
-                            count++;
                             // Points and GraphPoints are added together for the same rows, so the
                             // index j used for labels in makeSelectedBssidHighlightRssTime matches
                             // the series points.
@@ -540,7 +525,7 @@ namespace WiFiScanner
                     ser.MarkerStyle = MarkerStyle.Circle;
                     ser.MarkerSize = 2;
                     ser.CustomProperties = "LabelStyle=Top";
-                    ser.Enabled = ht.UpdateGridViewTopreviousState(ser.Name);
+                    ser.Enabled = sgvs.UpdateGridViewTopreviousState(ser.Name);
                     makeSelectedBssidHighlightRssTime(ser);
                 }
 
@@ -615,27 +600,27 @@ wfsm.Log("Error at GraphPlot - In Method maintainRSSIlist :" + ex.Message);
                 chart1.Series.Clear();
 
                 List<WirelessAPInfo> lstApInfo = new List<WirelessAPInfo>();
-                foreach (WirelessAPInfo Obj in DistinctBSSID.Values)
+                foreach (WirelessAPInfo ap in DistinctBSSID.Values)
                 {
-                    if (showHidden || !Obj.SSID.Equals("[Hidden]", StringComparison.OrdinalIgnoreCase))
+                    if (showHidden || !ap.SSID.Equals("[Hidden]", StringComparison.OrdinalIgnoreCase))
                     {
-                        lstApInfo.Add(Obj);
+                        lstApInfo.Add(ap);
                     }
                 }
                 lstApInfo = sortAPs(lstApInfo);
                 // Columns start at x = 0.5 and step by 0.01, so all networks are packed into a
                 // narrow band in rank order.
                 double x = 0.5;
-                foreach (WirelessAPInfo Obj in lstApInfo)
+                foreach (WirelessAPInfo ap in lstApInfo)
                 {
-                    Series ser = chart1.Series.Add(Obj.BSSID);
+                    Series ser = chart1.Series.Add(ap.BSSID);
                     ser.ChartType = SeriesChartType.Column;
-                    ser.Points.AddXY(x, Obj.RSSI);
+                    ser.Points.AddXY(x, ap.RSSI);
                     x += 0.01;
                     // Colour precedence: connected networks stay yellow. For the others, a BSSID
                     // matching selectedBSSID wins over one matching selectedFromgraph, because its
                     // check runs last.
-                    if (Obj.IsConnected)
+                    if (ap.IsConnected)
                     {
                         ser.Color = Color.Yellow;
                     }
@@ -643,19 +628,19 @@ wfsm.Log("Error at GraphPlot - In Method maintainRSSIlist :" + ex.Message);
                     {
                         ser.Color = Color.Gray;
                     }
-                    if (Obj.BSSID.Equals(selectedFromgraph) && !Obj.IsConnected)
+                    if (ap.BSSID.Equals(selectedFromgraph) && !ap.IsConnected)
                     {
                         ser.Color = Color.LightGray;
                     }
                    
-                    if (Obj.BSSID.Equals(selectedBSSID) && !Obj.IsConnected)
+                    if (ap.BSSID.Equals(selectedBSSID) && !ap.IsConnected)
                     {
                         ser.Color = Color.FromArgb(0, 113, 187);
                     }
                     ser.SmartLabelStyle.Enabled = true;
                     ser.CustomProperties = "LabelStyle=Top";
                     ser.SmartLabelStyle.CalloutStyle = LabelCalloutStyle.Box;
-                    ser.Enabled = ht.UpdateGridViewTopreviousState(ser.Name);
+                    ser.Enabled = sgvs.UpdateGridViewTopreviousState(ser.Name);
                 }
 
                 InCaseOffilter(chart1);
@@ -701,9 +686,9 @@ wfsm.Log("Error at GraphPlot - In Method fillchartSignalRank :" + ex.Message);
 
         private void makeSelectedBssidHighlight(Series sr)
         {
-            if (!String.IsNullOrEmpty(ht.selectedBssid))
+            if (!String.IsNullOrEmpty(sgvs.selectedBssid))
             {
-                if (ht.selectedBssid.Equals(sr.Name))
+                if (sgvs.selectedBssid.Equals(sr.Name))
                 {
                     // The selected series is drawn as a filled area, with an opaque border in its
                     // own colour and a fill at alpha 220. BorderColor is read from sr.Color before
@@ -733,9 +718,9 @@ wfsm.Log("Error at GraphPlot - In Method fillchartSignalRank :" + ex.Message);
         /// </summary>
         private void makeSelectedBssidHighlightRssTime(Series sr)
         {
-            if (!String.IsNullOrEmpty(ht.selectedBssid))
+            if (!String.IsNullOrEmpty(sgvs.selectedBssid))
             {
-                if (ht.selectedBssid.Equals(sr.Name))
+                if (sgvs.selectedBssid.Equals(sr.Name))
                 {
                     sr.ChartType = SeriesChartType.StackedArea;
                     sr.BorderWidth = 3;
@@ -770,9 +755,9 @@ wfsm.Log("Error at GraphPlot - In Method fillchartSignalRank :" + ex.Message);
         /// </summary>
         private void makeSelectedBssidHighlight5Ghz(Series sr)
         {
-            if (!String.IsNullOrEmpty(ht.selectedBssid))
+            if (!String.IsNullOrEmpty(sgvs.selectedBssid))
             {
-                if (ht.selectedBssid.Equals(sr.Name))
+                if (sgvs.selectedBssid.Equals(sr.Name))
                 {
                     sr.ChartType = SeriesChartType.StackedArea;
                     sr.BorderWidth = 3;
@@ -791,23 +776,23 @@ wfsm.Log("Error at GraphPlot - In Method fillchartSignalRank :" + ex.Message);
         }
 
         /// <summary>
-        /// The parameter shadows the chart1 field, so this acts on whichever chart is passed in. A
-        /// series stays visible only if its name is in listofBssid and the saved grid state enables
-        /// it. Every other series, including any added before the baseline, is disabled.
+        /// This acts on whichever chart is passed in. A series stays visible only if its name is in
+        /// listofBssid and the saved grid state enables it. Every other series, including any added
+        /// before the baseline, is disabled.
         /// </summary>
-        private void InCaseOffilter(Chart chart1)
+        private void InCaseOffilter(Chart chart)
         {
-            foreach (Series sr in chart1.Series)
+            foreach (Series sr in chart.Series)
             {
                 if (listofBssid.Contains(sr.Name))
                 {
-                    if (ht.UpdateGridViewTopreviousState(sr.Name))
+                    if (sgvs.UpdateGridViewTopreviousState(sr.Name))
                     {
                         sr.Enabled = true;
                     }
                     else
                     {
-                        sr.Enabled = ht.UpdateGridViewTopreviousState(sr.Name);
+                        sr.Enabled = sgvs.UpdateGridViewTopreviousState(sr.Name);
                     }
                 }
                 else

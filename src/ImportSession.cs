@@ -87,11 +87,11 @@ namespace WiFiScanner
             foreach (DataRow dr in dt.Rows)
             {
 
-                DateTime d = Convert.ToDateTime(dr[13]);
-                DateTime d2 = Convert.ToDateTime(dr[23]);
-                Boolean bo = Convert.ToBoolean(dr[26]);    //isBoolean               
+                DateTime lastSeen = Convert.ToDateTime(dr[13]);
+                DateTime createdDate = Convert.ToDateTime(dr[23]);
+                Boolean connected = Convert.ToBoolean(dr[26]);
                 selectQuery = "insert into test_scan_info(test_id,ssid,bssid,rssi,encryption,channel,speed,authentication,network_type,ibss,radio,channel_width,last_seen,channel_offset,number_of_streams,maxdatarates,sgi20,sgi40,wps,gce,pce,created_date,channel_band,CC,connected,oui,devicename,clients) values('" + Esc(dr[1]).TrimStart('-') + "','" + Esc(dr[2]) + "','" + Esc(dr[3]) + "'," + Num(dr[4]) + ",'" +
-                     Esc(dr[5]) + "'," + Num(dr[6]) + "," + Num(dr[7]) + ",'" + Esc(dr[8]) + "','" + Esc(dr[9]) + "','" + Esc(dr[10]) + "','" + Esc(dr[11]) + "','" + Esc(dr[12]) + "','" + d.ToString() + "','" + Esc(dr[14]) + "','" + Esc(dr[15]) + "','" + Esc(dr[16]) + "','" + Esc(dr[17]) + "','" + Esc(dr[18]) + "','" + Esc(dr[19]) + "','" + Esc(dr[20]) + "','" + Esc(dr[21]) + "','" + d2.ToString() + "'," + Num(dr[24]) + ",'" + Esc(dr[25]) + "'," + bo + ",'" + Esc(dr[27]) + "','" + Esc(dr[28]) + "'," + Num(dr[29]) + ")";
+                     Esc(dr[5]) + "'," + Num(dr[6]) + "," + Num(dr[7]) + ",'" + Esc(dr[8]) + "','" + Esc(dr[9]) + "','" + Esc(dr[10]) + "','" + Esc(dr[11]) + "','" + Esc(dr[12]) + "','" + lastSeen.ToString() + "','" + Esc(dr[14]) + "','" + Esc(dr[15]) + "','" + Esc(dr[16]) + "','" + Esc(dr[17]) + "','" + Esc(dr[18]) + "','" + Esc(dr[19]) + "','" + Esc(dr[20]) + "','" + Esc(dr[21]) + "','" + createdDate.ToString() + "'," + Num(dr[24]) + ",'" + Esc(dr[25]) + "'," + connected + ",'" + Esc(dr[27]) + "','" + Esc(dr[28]) + "'," + Num(dr[29]) + ")";
 
                 wfsdb.executeIDQuery(selectQuery);
 

@@ -1095,7 +1095,7 @@ namespace WiFiScanner
                         }
                         try
                         {
-                            ap.VendorOUI = OUIManager.getVendor().GetVendorName(ap.BSSID);
+                            ap.VendorOUI = OUIManager.getOUIManager().GetVendorName(ap.BSSID);
                         }
                         catch (Exception e)
                         {

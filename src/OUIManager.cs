@@ -16,7 +16,7 @@ namespace WiFiScanner
         private Hashtable assignedCodes;
         private static OUIManager oManager = null;
         
-        public static OUIManager getVendor()
+        public static OUIManager getOUIManager()
         {
             if (oManager == null)
             {
@@ -32,7 +32,6 @@ namespace WiFiScanner
 
         public void InitOUIfile()
         {
-            int count = 0;
             // A missing or unreadable file is swallowed, leaving the table empty, so every later
             // lookup misses.
             try
@@ -43,7 +42,6 @@ namespace WiFiScanner
                 {
                     if (line.Length > 0)
                     {
-                        count += 1;
                         try
                         {
                             // Each line is a code, a tab, then the vendor name. A line without a

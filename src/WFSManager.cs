@@ -70,10 +70,9 @@ namespace WiFiScanner
             int chanelwidth = Convert.ToInt32(channel_width);
 
             int twoPointFourGHz_base = 2401;
-            int center_frequency = -1;
             // 2401 + 5 * (channel - 1). For channel 6 this is 2426, the lower edge of a 20 MHz
             // channel centred on 2437.
-            int chaneloid = twoPointFourGHz_base + 5 * (chanl + center_frequency);
+            int frequency = twoPointFourGHz_base + 5 * (chanl - 1);
             // Only an offset of -1 moves the shape to the left; "1" and "0" both take the else
             // branch.
             if (channeloffset == -1)
@@ -83,11 +82,11 @@ namespace WiFiScanner
                 {
                     if (chanelwidth == 40)
                     {
-                        chaneloid = chaneloid - 20;
+                        frequency = frequency - 20;
                     }
                     if (chanelwidth == 80)
                     {
-                        chaneloid = chaneloid - 44;
+                        frequency = frequency - 44;
                     }
                 }
                 // left
@@ -95,20 +94,20 @@ namespace WiFiScanner
                 {
                     if (chanelwidth == 40)
                     {
-                        chaneloid = chaneloid - 18;
+                        frequency = frequency - 18;
                     }
                     if (chanelwidth == 80)
                     {
-                        chaneloid = chaneloid - 40;
+                        frequency = frequency - 40;
                     }
                 }
                 else if (point == 2)
                 {
-                    chaneloid = chaneloid + 20;
+                    frequency = frequency + 20;
                 }
                 else if (point == 3)
                 {
-                    chaneloid = chaneloid + 22;
+                    frequency = frequency + 22;
                 }
             }
             else
@@ -118,36 +117,36 @@ namespace WiFiScanner
                 }
                 else if (point == 1)
                 {
-                    chaneloid = chaneloid + 2;
+                    frequency = frequency + 2;
                 }
                 else if (point == 2)
                 {
-                    chaneloid = chaneloid + 20;
+                    frequency = frequency + 20;
                     if (chanelwidth == 40)
                     {
-                        chaneloid = chaneloid + 20;
+                        frequency = frequency + 20;
                     }
                     if (chanelwidth == 80)
                     {
-                        chaneloid = chaneloid + 40;
+                        frequency = frequency + 40;
                     }
                 }
                 else if (point == 3)
                 {
                     // Channel 6 at 20 MHz gives 2426 + 22 = 2448, and 40 MHz adds another 20 to
                     // reach 2468.
-                    chaneloid = chaneloid + 22;
+                    frequency = frequency + 22;
                     if (chanelwidth == 40)
                     {
-                        chaneloid = chaneloid + 20;
+                        frequency = frequency + 20;
                     }
                     if (chanelwidth == 80)
                     {
-                        chaneloid = chaneloid + 44;
+                        frequency = frequency + 44;
                     }
                 }
             }
-            return Convert.ToDouble(chaneloid);
+            return Convert.ToDouble(frequency);
         }
 
 
@@ -165,9 +164,9 @@ namespace WiFiScanner
             int channeloffset = Convert.ToInt32(channel_offset);
             int chanelwidth = Convert.ToInt32(channel_width);
 
-            // Despite the name, this base is 5000 MHz, the start of 5 GHz channel numbering.
-            int twoPointFourGHz_base = 5000;
-            int chaneloid = twoPointFourGHz_base + 5 * chanl;
+            // 5000 MHz, the start of 5 GHz channel numbering.
+            int fiveGHz_base = 5000;
+            int frequency = fiveGHz_base + 5 * chanl;
             if (channeloffset == -1)
             {
                 // left
@@ -175,19 +174,19 @@ namespace WiFiScanner
                 {
                     if (chanelwidth == 20)
                     {
-                        chaneloid = chaneloid - 10;
+                        frequency = frequency - 10;
                     }
                     if (chanelwidth == 40)
                     {
-                        chaneloid = chaneloid - 30;
+                        frequency = frequency - 30;
                     }
                     if (chanelwidth == 80)
                     {
-                        chaneloid = chaneloid - 60;
+                        frequency = frequency - 60;
                     }
                     if (chanelwidth == 160)
                     {
-                        chaneloid = chaneloid - 140;
+                        frequency = frequency - 140;
                     }
                 }
                 // left
@@ -195,49 +194,49 @@ namespace WiFiScanner
                 {
                     if (chanelwidth == 20)
                     {
-                        chaneloid = chaneloid - 8;
+                        frequency = frequency - 8;
                     }
                     else if (chanelwidth == 40)
                     {
-                        chaneloid = chaneloid - 26;
+                        frequency = frequency - 26;
                     }
                     else if (chanelwidth == 80)
                     {
-                        chaneloid = chaneloid - 55;
+                        frequency = frequency - 55;
                     }
                     else if (chanelwidth == 160)
                     {
-                        chaneloid = chaneloid - 137;
+                        frequency = frequency - 137;
                     }
                 }
                 else if (point == 2)
                 {
                     if (chanelwidth == 20 || chanelwidth == 40)
                     {
-                        chaneloid = chaneloid + 7;
+                        frequency = frequency + 7;
                     }
                     if (chanelwidth == 80)
                     {
-                        chaneloid = chaneloid + 55;
+                        frequency = frequency + 55;
                     }
                     if (chanelwidth == 160)
                     {
-                        chaneloid = chaneloid + 137;
+                        frequency = frequency + 137;
                     }
                 }
                 else if (point == 3)
                 {
                     if (chanelwidth == 20 || chanelwidth == 40)
                     {
-                        chaneloid = chaneloid + 10;
+                        frequency = frequency + 10;
                     }
                     if (chanelwidth == 80)
                     {
-                        chaneloid = chaneloid + 60;
+                        frequency = frequency + 60;
                     }
                     if (chanelwidth == 160)
                     {
-                        chaneloid = chaneloid + 140;
+                        frequency = frequency + 140;
                     }
                 }
             }
@@ -246,58 +245,58 @@ namespace WiFiScanner
                 if (point == 0)
                 {
                     // For channel 36 and any width, the outer left point is 5170.
-                    chaneloid = chaneloid - 10;
+                    frequency = frequency - 10;
                 }
                 else if (point == 1)
                 {
                     if (chanelwidth == 20)
                     {
-                        chaneloid = chaneloid - 8;
+                        frequency = frequency - 8;
                     }
                     else if (chanelwidth == 160)
                     {
-                        chaneloid = chaneloid - 2;
+                        frequency = frequency - 2;
                     }
                     else
                     {
-                        chaneloid = chaneloid - 5;
+                        frequency = frequency - 5;
                     }
                 }
                 else if (point == 2)
                 {
-                    chaneloid = chaneloid + 8;
+                    frequency = frequency + 8;
                     if (chanelwidth == 40)
                     {
-                        chaneloid = chaneloid + 18;
+                        frequency = frequency + 18;
                     }
                     if (chanelwidth == 80)
                     {
-                        chaneloid = chaneloid + 57;
+                        frequency = frequency + 57;
                     }
                     if (chanelwidth == 160)
                     {
-                        chaneloid = chaneloid + 136;
+                        frequency = frequency + 136;
                     }
                 }
                 else if (point == 3)
                 {
                     // For channel 36 at 80 MHz, the outer right point is 5180 + 10 + 60 = 5250.
-                    chaneloid = chaneloid + 10;
+                    frequency = frequency + 10;
                     if (chanelwidth == 40)
                     {
-                        chaneloid = chaneloid + 20;
+                        frequency = frequency + 20;
                     }
                     if (chanelwidth == 80)
                     {
-                        chaneloid = chaneloid + 60;
+                        frequency = frequency + 60;
                     }
                     if (chanelwidth == 160)
                     {
-                        chaneloid = chaneloid + 140;
+                        frequency = frequency + 140;
                     }
                 }
             }
-            return Convert.ToDouble(chaneloid);
+            return Convert.ToDouble(frequency);
         }
 
         /// <summary>
@@ -308,8 +307,7 @@ namespace WiFiScanner
         {
             foreach (DataGridViewRow row in dgv.Rows)
             {
-                int height = (int)row.Height;
-                row.Height = height * 2;
+                row.Height = row.Height * 2;
             }
         }
         /// <summary>

@@ -89,7 +89,7 @@ namespace WiFiScanner
                 // Result is megabits per second: 2,500,000 bytes over 2 seconds gives 10. A zero
                 // time yields infinity through double division rather than an exception.
                 double sizeInBits = (size * 8) / 1000000.0;
-                double speed = sizeInBits / (double)sec;
+                double speed = sizeInBits / sec;
                 return speed;
             }
             catch (Exception exp)

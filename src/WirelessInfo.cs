@@ -311,7 +311,7 @@ namespace WIFiScanner
                         try
                         {
                             // A failed vendor lookup leaves VendorOUI at its default "Unknown".
-                            ap.VendorOUI = OUIManager.getVendor().GetVendorName(ap.BSSID);
+                            ap.VendorOUI = OUIManager.getOUIManager().GetVendorName(ap.BSSID);
                         }
                         catch (Exception)
                         {

@@ -293,7 +293,7 @@ namespace WiFiScanner
 
         void showValueonMoveInChart(object sender, System.Windows.Forms.MouseEventArgs e)
         {
-            if (String.IsNullOrEmpty(fgv.GPlot.ht.selectedBssid))
+            if (String.IsNullOrEmpty(fgv.GPlot.sgvs.selectedBssid))
                 return;
             try
             {
@@ -359,7 +359,7 @@ namespace WiFiScanner
 
         void mouseMoveOnRssiTimeGraph(object sender, System.Windows.Forms.MouseEventArgs e)
         {
-            if (String.IsNullOrEmpty(fgv.GPlot.ht.selectedBssid))
+            if (String.IsNullOrEmpty(fgv.GPlot.sgvs.selectedBssid))
                 return;
             try
             {
@@ -412,7 +412,7 @@ namespace WiFiScanner
 
         void mouseMoveOn5GHzChart(object sender, System.Windows.Forms.MouseEventArgs e)
         {
-            if (String.IsNullOrEmpty(fgv.GPlot.ht.selectedBssid))
+            if (String.IsNullOrEmpty(fgv.GPlot.sgvs.selectedBssid))
                 return;
             try
             {

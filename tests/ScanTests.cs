@@ -57,7 +57,7 @@ namespace WiFiScanner.Tests
                     new object[] { ap.VendorOUI, ap.Channel, ap.ChannelOffset, ap.ChannelBand, ap.ChannelWidth, ap.NumberOfStreams, ap.MaxDataRate, ap.WPS, ap.IsConnected });
                 ap = aps[2];
                 Assert.Equal(new object[] { "Unknown", "0", "b", "", "" }, new object[] { ap.VendorOUI, ap.RSSI, ap.Radio, ap.NumberOfStreams, ap.MaxDataRate });
-                Assert.Equal("Unknown", OUIManager.getVendor().GetVendorName(ap.BSSID));
+                Assert.Equal("Unknown", OUIManager.getOUIManager().GetVendorName(ap.BSSID));
                 Assert.True(Path.IsPathRooted(OUIManager.pathForOuiFile));
 
                 // The file is read anew: a weaker signal and no connection show at the next scan.

@@ -243,8 +243,7 @@ namespace WiFiScannerDB
                 }
                 OleDbCommand myCommand = new OleDbCommand(query, myConnection);
                 addParameters(myCommand, values);
-                OleDbDataReader myReader = myCommand.ExecuteReader();
-                output = myReader;
+                output = myCommand.ExecuteReader();
 
             }
             catch (Exception ep)
@@ -333,7 +332,7 @@ namespace WiFiScannerDB
 
         public long getMaxUpdateTimeForSpeedTestServers()
         {
-            long timeInterval1 = 0;
+            long updateTime = 0;
             String query = "SELECT update_time FROM speed_test_servers";
             try
             {
@@ -348,12 +347,12 @@ namespace WiFiScannerDB
                 OleDbCommand myCommand = new OleDbCommand(query, myConnection);
                 OleDbDataReader myReader = myCommand.ExecuteReader();
 
-                String timeInterval = "0";
+                String updateTimeText = "0";
                 if (myReader.Read())
                 {
-                    timeInterval = Convert.ToString(myReader[0]);
+                    updateTimeText = Convert.ToString(myReader[0]);
                 }
-                timeInterval1 = (long)Convert.ToDouble(timeInterval);
+                updateTime = (long)Convert.ToDouble(updateTimeText);
                 myReader.Close();
 
             }
@@ -367,7 +366,7 @@ namespace WiFiScannerDB
                 //at last release connection
                 ReleaseDBConnection();
             }
-            return timeInterval1;
+            return updateTime;
         }
 
         public void executeIDQuery(String query)
@@ -474,7 +473,7 @@ namespace WiFiScannerDB
                         // The underscore is kept: "column_ssid" yields "_ssid". A name without an
                         // underscore makes Substring(-1) throw, and the catch returns the entries
                         // gathered so far.
-                        list.Add(Convert.ToString(columnName.Substring(columnName.IndexOf("_"))));
+                        list.Add(columnName.Substring(columnName.IndexOf("_")));
                     }
                 }
                 reader.Close();
@@ -492,13 +491,13 @@ namespace WiFiScannerDB
         }
 
         /// <summary>
-        /// Writes fontSize as the value of the property named columnName; when no row has that
+        /// Writes value as the setting named property; when no row has that
         /// name, nothing is updated and no row is added.
         /// </summary>
-        public void saveValues(string fontSize, string columnName)
+        public void saveValues(string value, string property)
         {
             string query = "update usersettings set property_value = ? where property = ?";
-            executeIDQuery(query, asText(fontSize), asText(columnName));
+            executeIDQuery(query, asText(value), asText(property));
         }
 
         /// <summary>
@@ -708,7 +707,7 @@ namespace WiFiScannerDB
                     if (reader["property_value"].ToString().Equals("True", StringComparison.OrdinalIgnoreCase))
                     {
                         string columnName = reader["property"].ToString();
-                        list.Add(Convert.ToString(columnName.Substring(columnName.IndexOf("_")+1)));
+                        list.Add(columnName.Substring(columnName.IndexOf("_")+1));
                     }
                 }
                 reader.Close();
@@ -741,20 +740,20 @@ namespace WiFiScannerDB
         /// </summary>
         public void getSamples(string test_id, string bssid, DataGridView dgv)
         {
-            string agAPQuery2 = "select bssid,rssi,channel,last_seen from test_scan_info where test_id = ? and bssid = ? order by last_seen DESC";
-            OleDbCommand agAPCommand2 = new OleDbCommand(agAPQuery2, myConnection);
-            agAPCommand2.Parameters.AddWithValue("?", asText(test_id));
-            agAPCommand2.Parameters.AddWithValue("?", asText(bssid));
-            DataTable tablea=new DataTable();
-            OleDbDataAdapter adapterA = new OleDbDataAdapter(agAPCommand2);
-            adapterA.Fill(tablea);
+            string query = "select bssid,rssi,channel,last_seen from test_scan_info where test_id = ? and bssid = ? order by last_seen DESC";
+            OleDbCommand command = new OleDbCommand(query, myConnection);
+            command.Parameters.AddWithValue("?", asText(test_id));
+            command.Parameters.AddWithValue("?", asText(bssid));
+            DataTable table=new DataTable();
+            OleDbDataAdapter adapter = new OleDbDataAdapter(command);
+            adapter.Fill(table);
 
             // Clone copies only the schema, so last_seen (index 3 in the select list) can be
             // retyped to string before rows are imported and the grid shows it as text.
-            DataTable newTable = tablea.Clone();
+            DataTable newTable = table.Clone();
             newTable.Columns[3].DataType = typeof(string);
 
-            foreach (DataRow row in tablea.Rows)
+            foreach (DataRow row in table.Rows)
             {
                 newTable.ImportRow(row);
             }
