@@ -117,9 +117,8 @@ namespace WiFiScanner
                             // access point from every adapter.
                             if (String.IsNullOrEmpty(bssid_macAddr))
                             {
-                                Wlan.WlanAssociationAttributes bssid = interfaceItem.CurrentConnection.wlanAssociationAttributes;
-                                PhysicalAddress PhysicalAddress_dot11Bssid = bssid.Dot11Bssid;
-                                bssid_macAddr = convertInForm(PhysicalAddress_dot11Bssid);
+                                Wlan.WlanAssociationAttributes association = interfaceItem.CurrentConnection.wlanAssociationAttributes;
+                                bssid_macAddr = convertInForm(association.Dot11Bssid);
                                 
                             }
                             
@@ -131,12 +130,12 @@ namespace WiFiScanner
                         /**
                         * A WlanBssEntryN object contains information which is passed through the network.
                         */
-                        Wlan.WlanBssEntryN[] networkBssID = interfaceItem.GetNetworkBssList();
+                        Wlan.WlanBssEntryN[] bssEntries = interfaceItem.GetNetworkBssList();
 
                         /**
-                        * Iterates through the networkExplorerBsssIDList which includes all BSSIDs scanned on the users network.
+                        * Iterates through bssEntries, which include all BSSIDs scanned on the users network.
                         */
-                        foreach (Wlan.WlanBssEntryN networkExplorerBssIDList in networkBssID)
+                        foreach (Wlan.WlanBssEntryN bssEntry in bssEntries)
                         {
                             // A failure on one access point skips just that entry so the rest of
                             // the list still gets collected.
@@ -150,10 +149,10 @@ namespace WiFiScanner
                                 */
 
                                 WirelessAPInfo wireless_AP_Info = new WirelessAPInfo();
-                                wirelessInfo.networkportion(interfaceItem, wireless_AP_Info, networkExplorerBssIDList, bssid_macAddr);
+                                wirelessInfo.networkportion(interfaceItem, wireless_AP_Info, bssEntry, bssid_macAddr);
                                 // Raw information elements become spaced hex, e.g. bytes 00 05 41
                                 // give "00 05 41".
-                                wireless_AP_Info.ieData = BitConverter.ToString(networkExplorerBssIDList.IEs).Replace("-", " ");
+                                wireless_AP_Info.ieData = BitConverter.ToString(bssEntry.IEs).Replace("-", " ");
 
                                 /**
                                 * Add the individual wireless_AP_Info into a LinkedList of the same type names wireless_AP_Info_List

@@ -236,7 +236,7 @@ namespace WiFiScanner
             try
             {
                 LinkedList<WirelessAPInfo> wifiList = new LinkedList<WirelessAPInfo>();
-                int itfcntr = 0;
+                int interfaceCount = 0;
                 // A failure on one interface is swallowed, and the other interfaces are still
                 // scanned. Null is returned only when enumerating the interfaces itself fails.
                 foreach (WlanClient.WlanInterface wlanIface in client.Interfaces)
@@ -248,15 +248,15 @@ namespace WiFiScanner
                         // Polls every 100 ms. Because the counter starts at 100, it gives up after
                         // about 49 sleeps, roughly 4.9 s, and then reads whatever BSS list is
                         // available.
-                        int startTime = 100;
+                        int waitScanTime = 100;
 
                         //wait till scan is in progress
                         while (!client.getDoneScanning())
                         {
                             System.Threading.Thread.Sleep(100);
-                            startTime = startTime + 100;
+                            waitScanTime = waitScanTime + 100;
 
-                            if (scanTimeout <= startTime)
+                            if (scanTimeout <= waitScanTime)
                             {
                                 break;
                             }
@@ -266,7 +266,7 @@ namespace WiFiScanner
 
                         // Entries are read even when the wait timed out, so a slow scan can yield
                         // a partial list.
-                        itfcntr++;
+                        interfaceCount++;
                         Wlan.WlanBssEntryN[] wlanBssEntries = wlanIface.GetNetworkBssList();
                         foreach (Wlan.WlanBssEntryN wlanBssEntry in wlanBssEntries)
                         {
@@ -301,14 +301,14 @@ namespace WiFiScanner
         private static void GetDetailsOfNetwork(WirelessAPInfo ap,Wlan.WlanBssEntryN wlanBssEntry)
         {
             wlanBssEntry.NSettings =ManagedWifi.IeParser.Parse(wlanBssEntry.IEs);
-            IeParser.TypeNSettings irn = wlanBssEntry.NSettings;
-            if (irn.Is40Mhz)
+            IeParser.TypeNSettings typeSetting = wlanBssEntry.NSettings;
+            if (typeSetting.Is40Mhz)
                 ap.ChannelWidth = "40";
             else
                 ap.ChannelWidth = "20";
-            if (irn.Is40Mhz)
+            if (typeSetting.Is40Mhz)
             {
-                if (irn.SecondaryChannelLower)
+                if (typeSetting.SecondaryChannelLower)
                 {
                     ap.ChannelOffset = "-1";
                     
@@ -325,13 +325,13 @@ namespace WiFiScanner
 
             // A zero stream count leaves NumberOfStreams unset. populateMaxDataRate then runs no
             // passes and adds nothing.
-            if (irn.Streams != 0)
+            if (typeSetting.Streams != 0)
             {
  
-                ap.NumberOfStreams = irn.Streams.ToString();
+                ap.NumberOfStreams = typeSetting.Streams.ToString();
             }
 
-            if (irn.ShortGi20MHz)
+            if (typeSetting.ShortGi20MHz)
             {
                 ap.SGI20 = "Yes";
             }
@@ -340,7 +340,7 @@ namespace WiFiScanner
                 ap.SGI20 = "No";
             }
 
-            if (irn.ShortGi40MHz)
+            if (typeSetting.ShortGi40MHz)
             {
                 ap.SGI40 = "Yes";
             }
@@ -348,29 +348,28 @@ namespace WiFiScanner
             {
                 ap.SGI40 = "No";
             }
-            ap.CountryCode = irn.CountryCode;
-            ap.WPS = irn.WPS;
-            ap.GCE = irn.GCE;
-            ap.PCE = irn.PCE;
-            ap.DeviceName = irn.DeviceName;
-            ap.ConnectedClients = Convert.ToInt32(irn.ConnectedClients);
-            populateMaxDataRate(irn,ap);
+            ap.CountryCode = typeSetting.CountryCode;
+            ap.WPS = typeSetting.WPS;
+            ap.GCE = typeSetting.GCE;
+            ap.PCE = typeSetting.PCE;
+            ap.DeviceName = typeSetting.DeviceName;
+            ap.ConnectedClients = Convert.ToInt32(typeSetting.ConnectedClients);
+            populateMaxDataRate(typeSetting,ap);
         }
 
         /// <summary>
         /// Same mapping as GetDetailsOfNetwork, but it takes settings already parsed from the
         /// helper's XML.
         /// </summary>
-        private static void GetDetailsOfNetworkXP(WirelessAPInfo ap, IeParser.TypeNSettings wlanBssEntry)
+        private static void GetDetailsOfNetworkXP(WirelessAPInfo ap, IeParser.TypeNSettings typeSetting)
         {
-            IeParser.TypeNSettings irn = wlanBssEntry;
-            if (irn.Is40Mhz)
+            if (typeSetting.Is40Mhz)
                 ap.ChannelWidth = "40";
             else
                 ap.ChannelWidth = "20";
-            if (irn.Is40Mhz)
+            if (typeSetting.Is40Mhz)
             {
-                if (irn.SecondaryChannelLower)
+                if (typeSetting.SecondaryChannelLower)
                 {
                     ap.ChannelOffset = "-1";
 
@@ -385,13 +384,13 @@ namespace WiFiScanner
                 ap.ChannelOffset = "0";
             }
 
-            if (irn.Streams != 0)
+            if (typeSetting.Streams != 0)
             {
 
-                ap.NumberOfStreams = irn.Streams.ToString();
+                ap.NumberOfStreams = typeSetting.Streams.ToString();
             }
 
-            if (irn.ShortGi20MHz)
+            if (typeSetting.ShortGi20MHz)
             {
                 ap.SGI20 = "Yes";
             }
@@ -400,7 +399,7 @@ namespace WiFiScanner
                 ap.SGI20 = "No";
             }
 
-            if (irn.ShortGi40MHz)
+            if (typeSetting.ShortGi40MHz)
             {
                 ap.SGI40 = "Yes";
             }
@@ -408,13 +407,13 @@ namespace WiFiScanner
             {
                 ap.SGI40 = "No";
             }
-            ap.CountryCode = irn.CountryCode;
-            ap.WPS = irn.WPS;
-            ap.GCE = irn.GCE;
-            ap.PCE = irn.PCE;
-            ap.DeviceName = irn.DeviceName;
-            ap.ConnectedClients = Convert.ToInt32(irn.ConnectedClients);
-            populateMaxDataRate(irn, ap);
+            ap.CountryCode = typeSetting.CountryCode;
+            ap.WPS = typeSetting.WPS;
+            ap.GCE = typeSetting.GCE;
+            ap.PCE = typeSetting.PCE;
+            ap.DeviceName = typeSetting.DeviceName;
+            ap.ConnectedClients = Convert.ToInt32(typeSetting.ConnectedClients);
+            populateMaxDataRate(typeSetting, ap);
         }
 
         /// <summary>
@@ -424,7 +423,7 @@ namespace WiFiScanner
         private static void populateMaxDataRateforXP(WirelessAPInfo ap)
         {
 
-            int high_efficiency_streams = 8;
+            int MCSTableSize = 8;
             int channelWidth = Convert.ToInt32(ap.ChannelWidth);
             int streamNumber = Convert.ToInt32(ap.NumberOfStreams);
             ArrayList drList = new ArrayList();
@@ -432,18 +431,18 @@ namespace WiFiScanner
             {
                 double baseValue_dataRate = getBaseValueForDataRate(i, channelWidth);
                 double nextValue = 0;
-                double immediateValue = 0;
-                for (int j = 1; j <= high_efficiency_streams; j++)
+                double previousBase = 0;
+                for (int j = 1; j <= MCSTableSize; j++)
                 {
                     if (j == 9)
                     {
-                        immediateValue = baseValue_dataRate;
+                        previousBase = baseValue_dataRate;
                         baseValue_dataRate = baseValue_dataRate + baseValue_dataRate;
 
                     }
                     if (j == 10)
                     {
-                        baseValue_dataRate = immediateValue + (immediateValue * 33.33) / 100;
+                        baseValue_dataRate = previousBase + (previousBase * 33.33) / 100;
                     }
                     if (j == 5 || j == 6)
                     {
@@ -508,7 +507,7 @@ namespace WiFiScanner
                 }
 
             }
-            sMr.Add(drList);
+            dataRateLists.Add(drList);
 
         }
 
@@ -521,7 +520,7 @@ namespace WiFiScanner
         private static void populateMaxDataRate(IeParser.TypeNSettings typeSetting, WirelessAPInfo ap)
         {
 
-            int high_efficiency_streams = 8;
+            int MCSTableSize = 8;
             int channelWidth = Convert.ToInt32(ap.ChannelWidth);
             ArrayList drList = new ArrayList();
             // Each pass takes its base from its own stream count i, so the list holds the rates of
@@ -530,18 +529,18 @@ namespace WiFiScanner
             {
                 double baseValue_dataRate = getBaseValueForDataRate(i, channelWidth);
                 double nextValue = 0;
-                double immediateValue = 0;
-                for (int j = 1; j <= high_efficiency_streams; j++)
+                double previousBase = 0;
+                for (int j = 1; j <= MCSTableSize; j++)
                 {
                     if (j == 9)
                     {
-                        immediateValue = baseValue_dataRate;
+                        previousBase = baseValue_dataRate;
                         baseValue_dataRate = baseValue_dataRate + baseValue_dataRate;
 
                     }
                     if (j == 10)
                     {
-                        baseValue_dataRate = immediateValue + (immediateValue * 33.33) / 100;
+                        baseValue_dataRate = previousBase + (previousBase * 33.33) / 100;
                     }
                     if (j == 5 || j == 6)
                     {
@@ -613,14 +612,14 @@ namespace WiFiScanner
                 }
 
             }
-            // Every computed ladder is kept in the shared static list sMr, and that list grows on
-            // each call.
-            sMr.Add(drList);
+            // Every computed ladder is kept in the shared static list dataRateLists, and that list
+            // grows on each call.
+            dataRateLists.Add(drList);
 
         }
 
 
-        public static ArrayList sMr = new ArrayList();
+        public static ArrayList dataRateLists = new ArrayList();
         /// <summary>
         /// Returns the per-stream base for a channel width times the stream count. For example, 2
         /// streams at 40 MHz give 30. An unlisted width falls back to 7.2 regardless of the number
@@ -654,13 +653,13 @@ namespace WiFiScanner
         /// zero. Only the first match fills the AP. If nothing matches, the AP is returned empty
         /// but is still added to the list by the caller.
         /// </summary>
-        private static void networkportion(string profilename, WlanClient.WlanInterface client, WirelessAPInfo ap,Wlan.WlanBssEntryN Bssentry)
+        private static void networkportion(string ssid, WlanClient.WlanInterface wlanInterface, WirelessAPInfo ap,Wlan.WlanBssEntryN Bssentry)
         {
-            Wlan.WlanAvailableNetwork[] avlbnwNames = client.GetAvailableNetworkList(Wlan.WlanGetAvailableNetworkFlags.IncludeAllManualHiddenProfiles);
+            Wlan.WlanAvailableNetwork[] networks = wlanInterface.GetAvailableNetworkList(Wlan.WlanGetAvailableNetworkFlags.IncludeAllManualHiddenProfiles);
 
-            foreach (Wlan.WlanAvailableNetwork avlbname in avlbnwNames)
+            foreach (Wlan.WlanAvailableNetwork network in networks)
             {
-                if (profilename == (getstringforssid(avlbname.dot11Ssid)) && (int)avlbname.flags == 0)
+                if (ssid == (getstringforssid(network.dot11Ssid)) && (int)network.flags == 0)
                 {
                     byte[] macArray = Bssentry.BaseEntry.dot11Bssid;
 
@@ -668,7 +667,7 @@ namespace WiFiScanner
 
                     string[] hexArray = new string[macLength];
 
-                    for (int i = 0; i < (long)macLength; ++i)
+                    for (int i = 0; i < macLength; ++i)
                     {
                         hexArray[i] = macArray[i].ToString("x2").ToUpper();
                     }
@@ -677,12 +676,12 @@ namespace WiFiScanner
                     ap.BSSID = macaddres;
                     ap.Channel = ConvertToChannel(Bssentry.BaseEntry.chCenterFrequency);
                     ap.RSSI = Bssentry.BaseEntry.rssi.ToString();
-                    ap.SSID = getstringforssid(avlbname.dot11Ssid);
+                    ap.SSID = getstringforssid(network.dot11Ssid);
                     if (string.IsNullOrEmpty(ap.SSID))
                     {
                         ap.SSID = "[Hidden]";
                     }
-                    ap.Authentication = avlbname.dot11DefaultAuthAlgorithm.ToString();
+                    ap.Authentication = network.dot11DefaultAuthAlgorithm.ToString();
                     // Cuts the enum name at its first underscore, so a name like RSNA_PSK becomes
                     // RSNA. A leading underscore does not trigger the cut because IndexOf must be
                     // greater than 0.
@@ -690,13 +689,13 @@ namespace WiFiScanner
                     {
                         ap.Authentication = ap.Authentication.Remove(ap.Authentication.IndexOf('_'));
                     }
-                    ap.Encryption = avlbname.dot11DefaultCipherAlgorithm.ToString();
+                    ap.Encryption = network.dot11DefaultCipherAlgorithm.ToString();
                     // These values are provisional. GetDetailsOfNetwork runs later and overwrites
                     // GCE and PCE with the values parsed from the information elements.
                     ap.GCE = ap.Encryption;
                     ap.PCE = ap.GCE;
-                    ap.NetworkType = ConvertToString(avlbname.dot11BssType);
-                    if (ConvertToString(avlbname.dot11BssType) == "Adhoc")
+                    ap.NetworkType = ConvertToString(network.dot11BssType);
+                    if (ConvertToString(network.dot11BssType) == "Adhoc")
                     {
                         ap.IBSS = "Yes";
                     }
@@ -705,7 +704,7 @@ namespace WiFiScanner
                         ap.IBSS = "No";
                     }
                     // When the network lists several PHY types, the last one wins.
-                    foreach (Wlan.Dot11PhyType pType in avlbname.Dot11PhyTypes)
+                    foreach (Wlan.Dot11PhyType pType in network.Dot11PhyTypes)
                     {
                         ap.Radio = GetRadioType(pType);
                     }
@@ -950,19 +949,19 @@ namespace WiFiScanner
 
                             j++;
                             line = arry[i + j].Trim();
-                            string strRxBytes = line.Substring(line.IndexOf(":") + 1).Trim();
+                            string signal = line.Substring(line.IndexOf(":") + 1).Trim();
                             
-                            ap.RSSI = strRxBytes;
+                            ap.RSSI = signal;
 
                             j++;
                             line = arry[i + j].Trim();
-                            string strTxBytes = line.Substring(line.IndexOf(":") + 1).Trim();
-                            ap.Radio = strTxBytes;
+                            string radioType = line.Substring(line.IndexOf(":") + 1).Trim();
+                            ap.Radio = radioType;
 
                             j++;
                             line = arry[i + j].Trim();
-                            string strTotalBytes = line.Substring(line.IndexOf(":") + 1).Trim();
-                            ap.Channel = strTotalBytes;
+                            string channel = line.Substring(line.IndexOf(":") + 1).Trim();
+                            ap.Channel = channel;
                             j++;
 
 
@@ -1006,8 +1005,7 @@ namespace WiFiScanner
     string[] hosts_to_ping = null)
         {
 
-            bool isNetAvil = NetworkInterface.GetIsNetworkAvailable();
-            if (isNetAvil)
+            if (NetworkInterface.GetIsNetworkAvailable())
             {
                 if (hosts_to_ping == null)
                     hosts_to_ping = new string[] { "www.google.com" };
@@ -1229,19 +1227,19 @@ namespace WiFiScanner
         }
 
 
-        public static IEnumerable<IeParser.InformationElement> BuildInformationElementsXP(XmlDocument nlist, int numb )
+        public static IEnumerable<IeParser.InformationElement> BuildInformationElementsXP(XmlDocument xmlDoc, int resultIndex )
         {
             List<IeParser.InformationElement> infos = new List<IeParser.InformationElement>();
             try
             {
 
 
-                if (nlist.HasChildNodes)
+                if (xmlDoc.HasChildNodes)
                 {
-                    // Collects every ie node of result numb. The element ID comes from the id
+                    // Collects every ie node of result resultIndex. The element ID comes from the id
                     // attribute, and the length is the decoded byte count.
-                    XmlNodeList zb = nlist.SelectNodes("/scan/result[" +numb+"]/ie");
-                    foreach (XmlNode node in zb)
+                    XmlNodeList ieNodes = xmlDoc.SelectNodes("/scan/result[" +resultIndex+"]/ie");
+                    foreach (XmlNode node in ieNodes)
                     {
                         IeParser.InformationElement ie = new IeParser.InformationElement();
 
@@ -1469,13 +1467,13 @@ namespace WiFiScanner
             }
         }
 
-        public static void parseIEData(XmlDocument nlist,int numb, WirelessAPInfo ap)
+        public static void parseIEData(XmlDocument xmlDoc,int resultIndex, WirelessAPInfo ap)
         {
             try
             {
-                IEnumerable<IeParser.InformationElement> ineee = BuildInformationElementsXP(nlist, numb);
-                IeParser.TypeNSettings newnsettingss = IeParser.ParseForXP(ineee);
-                GetDetailsOfNetworkXP(ap, newnsettingss);
+                IEnumerable<IeParser.InformationElement> informationElements = BuildInformationElementsXP(xmlDoc, resultIndex);
+                IeParser.TypeNSettings typeSetting = IeParser.ParseForXP(informationElements);
+                GetDetailsOfNetworkXP(ap, typeSetting);
 
 
 

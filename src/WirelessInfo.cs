@@ -14,12 +14,12 @@ namespace WIFiScanner
 {
     /// <summary>
     /// Static helpers that fill a WirelessAPInfo from one BSS entry, plus the scan that returns the
-    /// current connection. sMr is shared by every instance and grows by one rate list each time
-    /// populateMaxDataRate runs; nothing here clears it.
+    /// current connection. dataRateLists is shared by every instance and grows by one rate list
+    /// each time populateMaxDataRate runs; nothing here clears it.
     /// </summary>
     class WirelessInfo
     {
-        public static ArrayList sMr = new ArrayList();
+        public static ArrayList dataRateLists = new ArrayList();
         public static WFSManager wfsm = new WFSManager();
 
         /// <summary>
@@ -208,7 +208,7 @@ namespace WIFiScanner
                     ap.SupportedDataRates += ", "+item.ToString();
                 }
             }
-            sMr.Add(rateList);
+            dataRateLists.Add(rateList);
         }
 
         /// <summary>
@@ -280,15 +280,15 @@ namespace WIFiScanner
         /// <summary>
         /// This function is used to combine network portion function altogether & assign the value to the network properties via WirelessAPInfo.
         /// </summary>
-        /// <param name="client"></param>
+        /// <param name="wlanInterface"></param>
         /// <param name="ap"></param>
-        public void networkportion(WiFiScanner.WlanClient.WlanInterface client, WirelessAPInfo ap, WiFiScanner.Wlan.WlanBssEntryN Bssentry, string connectedBssid)
+        public void networkportion(WiFiScanner.WlanClient.WlanInterface wlanInterface, WirelessAPInfo ap, WiFiScanner.Wlan.WlanBssEntryN Bssentry, string connectedBssid)
         {
             // Finds the available network whose SSID matches this BSS entry and copies its details
             // onto ap. Any exception is shown in a message box rather than thrown to the caller.
             try
             {
-                WiFiScanner.Wlan.WlanAvailableNetwork[] networks = client.GetAvailableNetworkList(WiFiScanner.Wlan.WlanGetAvailableNetworkFlags.IncludeAllManualHiddenProfiles);
+                WiFiScanner.Wlan.WlanAvailableNetwork[] networks = wlanInterface.GetAvailableNetworkList(WiFiScanner.Wlan.WlanGetAvailableNetworkFlags.IncludeAllManualHiddenProfiles);
 
                 foreach (var network in networks)
                 {
@@ -297,16 +297,16 @@ namespace WIFiScanner
                     if (getstringforssid(Bssentry.BaseEntry.dot11Ssid) == getstringforssid(network.dot11Ssid) && network.flags == 0)
                     {
                         /// Parse OUI
-                        byte[] bssidm = Bssentry.BaseEntry.dot11Bssid;
-                        uint length = (uint)bssidm.Length;
-                        string[] sb = new string[length];
+                        byte[] bssidBytes = Bssentry.BaseEntry.dot11Bssid;
+                        uint length = (uint)bssidBytes.Length;
+                        string[] hexBytes = new string[length];
                         for (int i = 0; i < length; i++)
                         {
                             // Formats each BSSID byte as two uppercase hex digits joined by
                             // colons, such as "00:1A:2B:3C:4D:5E".
-                            sb[i] = bssidm[i].ToString("x2").ToUpper();
+                            hexBytes[i] = bssidBytes[i].ToString("x2").ToUpper();
                         }
-                        string mac = string.Join(":", sb);
+                        string mac = string.Join(":", hexBytes);
                         ap.BSSID = mac;
                         try
                         {
@@ -498,22 +498,22 @@ namespace WIFiScanner
         {
             try
             {
-                double channelNumber = 0;
+                double channelBand = 0;
                 /// 802.11b
                 if (frequency > 2400000 && frequency < 2484000)
                 {
-                    channelNumber = 2.4;
+                    channelBand = 2.4;
                 }
                 if (frequency >= 2484000 && frequency <= 2495000)
                 {
-                    channelNumber = 2.4;
+                    channelBand = 2.4;
                 }
                 /// 802.11a
                 if (frequency > 5000000 && frequency < 5900000)
                 {
-                    channelNumber = 5;
+                    channelBand = 5;
                 }
-                return channelNumber;
+                return channelBand;
             }
             catch
             {
