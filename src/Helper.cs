@@ -50,13 +50,12 @@ static class Helper
                 ChunkSize = GetNextHex(Data, loc, ref Number);
                 if (ChunkSize > 0)
                 {
-                    int MOd = loc + Number + 2 + ChunkSize;
+                    int ChunkEnd = loc + Number + 2 + ChunkSize;
                     // The final chunk runs past the buffer, so only the bytes received are
                     // written, and decoding stops there.
-                    if (MOd > Data.Length)
+                    if (ChunkEnd > Data.Length)
                     {
                         MS.Write(Data, loc + Number + 2, Data.Length - loc - Number - 2);
-                        string xx = Encoding.ASCII.GetString(Data);
                         return MS.ToArray();
                     }
                     else { MS.Write(Data, loc + Number + 2, ChunkSize); }
@@ -85,10 +84,10 @@ static class Helper
         {
             if (I < ChunkHex.Length && ChunkHex[I] == 13 && ChunkHex[I + 1] == 10)
             {
-                string HEx = Encoding.UTF8.GetString(ChunkHex, 0, I).Trim();
+                string SizeHex = Encoding.UTF8.GetString(ChunkHex, 0, I).Trim();
                 LengthHex = I;
-                if (HEx.Length == 0) { return 0; }
-                return Convert.ToInt32(HEx, 16);
+                if (SizeHex.Length == 0) { return 0; }
+                return Convert.ToInt32(SizeHex, 16);
             }
         }
         // With no CR LF found, the whole remaining text is tried as hex and 0 is returned when it

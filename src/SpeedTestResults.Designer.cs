@@ -86,7 +86,7 @@ namespace WiFiScanner
             this.dgv_SpeedTestResults.Size = new System.Drawing.Size(738, 204);
             this.dgv_SpeedTestResults.TabIndex = 0;
             this.dgv_SpeedTestResults.ColumnHeaderMouseClick += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.dgv_SpeedTestResults_ColumnHeaderMouseClick);
-            this.dgv_SpeedTestResults.DataError += new System.Windows.Forms.DataGridViewDataErrorEventHandler(this.sampleDGV_DataError);
+            this.dgv_SpeedTestResults.DataError += new System.Windows.Forms.DataGridViewDataErrorEventHandler(this.dgv_SpeedTestResults_DataError);
             // 
             // Download
             // 

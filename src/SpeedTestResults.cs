@@ -100,7 +100,7 @@ namespace WiFiScanner
 
         }
 
-        private void sampleDGV_DataError(object sender, DataGridViewDataErrorEventArgs e)
+        private void dgv_SpeedTestResults_DataError(object sender, DataGridViewDataErrorEventArgs e)
         {
             MessageBox.Show(e.Exception.Message);
         }

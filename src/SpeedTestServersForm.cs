@@ -97,7 +97,7 @@ namespace WiFiScanner
             {
                 // SelectedIndexChanged also fires when the selection is cleared, and then
                 // SelectedItems[0] throws; the empty catch ignores that event.
-                string serverName = listSpeedTestServers.SelectedItems[0].Text.ToString();
+                string serverName = listSpeedTestServers.SelectedItems[0].Text;
                 if (serverName != null)
                 {
 

@@ -162,8 +162,7 @@ namespace WiFiScanner.SpeedTest
                 if (isFirst)
                 {
                     // Convert seconds to ms
-                    float retVal = (float)(delay * 1000);
-                    didReceiveConnectionDelay(retVal);
+                    didReceiveConnectionDelay((float)(delay * 1000));
                 }
                 isFirst = false;
 
@@ -206,7 +205,6 @@ namespace WiFiScanner.SpeedTest
                 {
 
                     Double progress = Double.Parse(e.BytesReceived.ToString());
-                    Double progressSize = Double.Parse(e.TotalBytesToReceive.ToString());
                     updateSpeedometerWithNewSpeed(WFSUtils.caculateSpeedInMB(delay, (long)progress));
                 }
 

@@ -237,16 +237,11 @@ namespace WiFiScanner.SpeedTest
                 // measured before it, so a sample event also updates the speedometer.
                 if (sampleTimeDif >= 100)
                 {
-                    double upSpeed = double.Parse(e.BytesSent.ToString());
-                    double total = double.Parse(e.TotalBytesToSend.ToString());
-                    double complete = upSpeed / total;
-
-                    double timeTaken = timeInSeconds;
-                   
+                    double bytesSent = double.Parse(e.BytesSent.ToString());
 
                     // Average speed since the start, from total bytes sent, not the speed of the
                     // last interval.
-                    double speed = WFSUtils.caculateSpeedInMB(timeTaken, (long)upSpeed);
+                    double speed = WFSUtils.caculateSpeedInMB(timeInSeconds, (long)bytesSent);
                     UpdateSpeedometerWithNewSpeedForUpload(speed);
                     
                 }

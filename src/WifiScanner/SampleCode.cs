@@ -16,16 +16,16 @@ namespace WifiScanner
             WifiConnection.Save(@"c:\Test.xml", Results); //Save data as xml
             WifiConnection.Save(@"c:\Test.xml"); //Save data as xml, saves last automated outpot
 
-            var lol = WifiConnection.Load(@"c:\Test.xml"); //Reload xml output
+            var loaded = WifiConnection.Load(@"c:\Test.xml"); //Reload xml output
 
-            lol["RouterName"].MAC = "00-11-22-33-44-55";
-            lol["RouterName"].SignalQuality = 60;
-            lol["RouterName"].Age = 1;
+            loaded["RouterName"].MAC = "00-11-22-33-44-55";
+            loaded["RouterName"].SignalQuality = 60;
+            loaded["RouterName"].Age = 1;
 
-            string lol3 = WifiConnection.GetGeoLocation(lol);
+            string location = WifiConnection.GetGeoLocation(loaded);
             // The second argument sends the query to the given service address in place of the
             // default.
-            string lol4 = WifiConnection.GetGeoLocation(lol, "https://www.Yahoo/Geo/V1/Geo.aspx?Key=12345");
+            string locationFromService = WifiConnection.GetGeoLocation(loaded, "https://www.Yahoo/Geo/V1/Geo.aspx?Key=12345");
 
         }
 
