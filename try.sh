@@ -1,5 +1,5 @@
 #!/usr/bin/env bash
-# Starts the debug build for trying every job with the stand-ins running: the speed-test and
+# Starts the debug build for trying every feature with the stand-ins running: the speed-test and
 # update server on this machine (the code's host names point here through a hosts entry), its
 # certificate trusted for Mono, and the radio environment of stubs/radio-environment.txt.
 set -euo pipefail

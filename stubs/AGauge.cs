@@ -131,15 +131,15 @@ namespace AGaugeApp
             int ranges = Math.Min(rangesColor.Length, Math.Min(rangesStartValue.Length, rangesEndValue.Length));
             for (int i = 0; i < ranges; i++)
             {
-                float a1 = AngleOf(rangesStartValue[i]);
-                float a2 = AngleOf(rangesEndValue[i]);
-                if (a2 - a1 <= 0)
+                float fromAngle = AngleOf(rangesStartValue[i]);
+                float toAngle = AngleOf(rangesEndValue[i]);
+                if (toAngle - fromAngle <= 0)
                 {
                     continue;
                 }
                 using (Pen pen = new Pen(rangesColor[i], band))
                 {
-                    g.DrawArc(pen, arc, a1, a2 - a1);
+                    g.DrawArc(pen, arc, fromAngle, toAngle - fromAngle);
                 }
             }
             using (Pen outline = new Pen(Color.FromArgb(120, 120, 120), 1f))

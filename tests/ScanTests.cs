@@ -7,7 +7,7 @@ using Xunit;
 namespace WiFiScanner.Tests
 {
     /// <summary>
-    /// The scan job (GetAPInfo over the WLAN adapter stand-in, WirelessInfo, IeParser, the vendor
+    /// The scan (GetAPInfo over the WLAN adapter stand-in, WirelessInfo, IeParser, the vendor
     /// file), the information-element rules, the XP helper's path and the colour mapping.
     /// </summary>
     public class ScanTests

@@ -12,8 +12,8 @@ using Xunit;
 namespace WiFiScanner.Tests
 {
     /// <summary>
-    /// The main window's own jobs: the start behind the licence gate, the test list, copy and sort
-    /// of the scan grid, the list toggle, About, the connected network's name and the log.
+    /// What the main window does itself: the start behind the licence gate, the test list, copy
+    /// and sort of the scan grid, the list toggle, About, the connected network's name and the log.
     /// </summary>
     public class WindowTests : IDisposable
     {
