@@ -52,7 +52,7 @@ namespace WiFiScanner.SpeedTest
                 byte[] myData = new byte[uploadSizeInBytes];
                 wfsm.Log("httpUploader: totalNoOfData " + uploadSizeInBytes);
 
-                uploadWebClient.UploadDataCompleted += new UploadDataCompletedEventHandler(UploadFileCompletedCallback);
+                uploadWebClient.UploadDataCompleted += new UploadDataCompletedEventHandler(UploadDataCompletedCallback);
                 uploadWebClient.UploadProgressChanged += new UploadProgressChangedEventHandler(UploadProgressCallback);
 
                 uploadStopWatch = new Stopwatch();
@@ -117,15 +117,15 @@ namespace WiFiScanner.SpeedTest
         /// of them finishes the test.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-        private void UploadFileCompletedCallback(object sender, UploadDataCompletedEventArgs e)
+        private void UploadDataCompletedCallback(object sender, UploadDataCompletedEventArgs e)
         {
-            wfsm.Log("AFter UploadFileCompletedCallback..");
+            wfsm.Log("AFter UploadDataCompletedCallback..");
 
             try
             {
                 string error = e.Error != null ? e.Error.ToString() : null;
 
-                wfsm.Log("UploadFileCompletedCallback: (" + error + ")");
+                wfsm.Log("UploadDataCompletedCallback: (" + error + ")");
 
                 // Once the sample limit has ended the test, a later completion must not stop it
                 // again or report a failure.
@@ -156,16 +156,16 @@ namespace WiFiScanner.SpeedTest
             }
             catch (WebException er)
             {
-                wfsm.Log("Error  UploadFileCompletedCallback..." + er.ToString());
+                wfsm.Log("Error  UploadDataCompletedCallback..." + er.ToString());
 
             }
             catch (NullReferenceException ex)
             {
-                wfsm.Log("Error  UploadFileCompletedCallback...NullReferenceException  " + ex.ToString());
+                wfsm.Log("Error  UploadDataCompletedCallback...NullReferenceException  " + ex.ToString());
             }
             catch (Exception ex1)
             {
-                wfsm.Log("Error  UploadFileCompletedCallback...Exception  " + ex1.ToString());
+                wfsm.Log("Error  UploadDataCompletedCallback...Exception  " + ex1.ToString());
             }
         }
 
